@@ -97,7 +97,7 @@ namespace Analog.Views
                  ironPythonControlWindow1.DllLocation = dllLocation;
 
                  TemplateScripting Ts = new TemplateScripting(System.Windows.Forms.Application.StartupPath + "/tal_python.txt");
-                 Ts.SubstituteSymbol("$MAIN$", "print Link.Version()");
+                 Ts.SubstituteSymbol("$MAIN$", "print(Link.Version())");
 
                  var VersionString = AutoUpdate.Instance.VersionStmt;
                  var stmt = Ts.SubstituteSymbol("$VERSION$", VersionString);

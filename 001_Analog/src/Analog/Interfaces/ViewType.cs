@@ -1,0 +1,7 @@
+namespace Analog.Interfaces
+{
+    public enum ViewType
+    {
+        SCRIPTING
+    }
+}
