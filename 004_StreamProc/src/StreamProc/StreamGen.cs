@@ -1220,7 +1220,7 @@ namespace StreamProc
         /// Calculate the CRC of the input stream image
         /// <param name="streamImage"></param> : binary stream image
         /// </summary>
-        private UInt32 Crc32(byte[] streamImage)
+        private static UInt32 Crc32(byte[] streamImage)
         {
             UInt32 crc = 0;
             UInt32 highBit = 0;
@@ -1266,7 +1266,7 @@ namespace StreamProc
         /// <param name="image">binary image</param> :
         /// <param name="imageSize">binary image size</param> :
         /// <param name="numberOfStreams">number of streams</param> :
-        private bool StreamImageGen(List<Streamdat> streamData, UInt32 binBase, UInt32 versionID, ref byte[] image, UInt32 imageSize, UInt32 numberOfStreams)
+        internal static bool StreamImageGen(List<Streamdat> streamData, UInt32 binBase, UInt32 versionID, ref byte[] image, UInt32 imageSize, UInt32 numberOfStreams)
         {
             UInt32 NumberOfStreams = numberOfStreams;
             UInt32 ImageSize = imageSize;
