@@ -5,7 +5,7 @@ using com.analog.trx;
 
 namespace Controls
 {
-    // Opens a form hosting the library control named on the command line: dictionary | streamproc
+    // Opens a form hosting the library control named on the command line: dictionary | streamproc | notepad
     static class Program
     {
         [STAThread]
@@ -33,9 +33,13 @@ namespace Controls
             {
                 ctrl = new StreamProc.StreamProc();
             }
+            else if (which == "notepad")
+            {
+                ctrl = new TaliseStreamGen.Notepad();
+            }
             else
             {
-                Console.Error.WriteLine("usage: Controls.exe dictionary|streamproc");
+                Console.Error.WriteLine("usage: Controls.exe dictionary|streamproc|notepad");
                 return 2;
             }
             Form form = new Form { Text = which, Width = 500, Height = 300 };

@@ -18,6 +18,7 @@ namespace ScintillaNET
         {
             WordWrap = false;
             DetectUrls = false;
+            AcceptsTab = true;
             Styles = new StyleCollection();
             Margins = new MarginCollection();
         }

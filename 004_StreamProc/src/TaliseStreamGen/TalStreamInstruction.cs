@@ -21,21 +21,21 @@ namespace TaliseStreamGen
         public byte[] Data;
         public string InstructionString;
 
-        // Operand kinds in a form: A = SPI address (2 bytes, low first), B = byte, W = 16-bit word
-        // (2 bytes, low first), R = r0..r7 in opcode bits 0-2, Rh = r0..r7 in opcode bits 3-5,
-        // I = 0..7 in opcode bits 0-2. Any other token is a word the line must hold as it is.
+        // Operand kinds in a form: reg = SPI register name or hex address (2 bytes, low first),
+        // byte, word (2 bytes, low first), rN = r0..r7 in opcode bits 0-2, rH = r0..r7 in opcode
+        // bits 3-5, 0-7 = a number in opcode bits 0-2. Any other token must stand in the line as it is.
         private static readonly KeyValuePair<byte, string>[] Forms =
         {
-            Form(0xC0, "WR A B"), Form(0x40, "WRD R B"), Form(0x48, "WRA R A"), Form(0x00, "WRAD Rh R"),
-            Form(0xC1, "WRMASK A B B"), Form(0xC2, "RDWAIT A B B"), Form(0x98, "RD R A"),
-            Form(0x80, "AND R0 R"), Form(0x88, "OR R0 R"), Form(0x90, "XOR R0 R"),
-            Form(0x68, "ADD R0 R"), Form(0x70, "SUB R0 R"), Form(0x78, "MUL R0 R"), Form(0xC7, "NEG R0"),
-            Form(0xA0, "R0 = R"), Form(0xA8, "R = R0"), Form(0xC8, "SHIFT R0 B"),
-            Form(0x50, "LD R W"), Form(0xC3, "LDLC W"), Form(0xB0, "LOOP R"), Form(0xB8, "LOOPI I"),
-            Form(0x58, "INC R"), Form(0x60, "DEC R"), Form(0xC4, "CALL B"), Form(0xC5, "CONDCALL B"),
-            Form(0xC6, "RETURN"), Form(0xC9, "CHECKEQ B B"), Form(0xCA, "CHECKNEQ B B"),
-            Form(0xCB, "CHECKLT B B"), Form(0xCC, "CHECKGT B B"), Form(0xCD, "WAIT W"), Form(0xCE, "TIMEOUT W"),
-            Form(0xCF, "INTERRUPT B"), Form(0xD0, "SEMLOCK B B"), Form(0xD1, "SEMUNLOCK B")
+            Form(0xC0, "WR reg byte"), Form(0x40, "WRD rN byte"), Form(0x48, "WRA rN reg"), Form(0x00, "WRAD rH rN"),
+            Form(0xC1, "WRMASK reg byte byte"), Form(0xC2, "RDWAIT reg byte byte"), Form(0x98, "RD rN reg"),
+            Form(0x80, "AND R0 rN"), Form(0x88, "OR R0 rN"), Form(0x90, "XOR R0 rN"),
+            Form(0x68, "ADD R0 rN"), Form(0x70, "SUB R0 rN"), Form(0x78, "MUL R0 rN"), Form(0xC7, "NEG R0"),
+            Form(0xA0, "R0 = rN"), Form(0xA8, "rN = R0"), Form(0xC8, "SHIFT R0 byte"),
+            Form(0x50, "LD rN word"), Form(0xC3, "LDLC word"), Form(0xB0, "LOOP rN"), Form(0xB8, "LOOPI 0-7"),
+            Form(0x58, "INC rN"), Form(0x60, "DEC rN"), Form(0xC4, "CALL byte"), Form(0xC5, "CONDCALL byte"),
+            Form(0xC6, "RETURN"), Form(0xC9, "CHECKEQ byte byte"), Form(0xCA, "CHECKNEQ byte byte"),
+            Form(0xCB, "CHECKLT byte byte"), Form(0xCC, "CHECKGT byte byte"), Form(0xCD, "WAIT word"), Form(0xCE, "TIMEOUT word"),
+            Form(0xCF, "INTERRUPT byte"), Form(0xD0, "SEMLOCK byte byte"), Form(0xD1, "SEMUNLOCK byte")
         };
 
         private static KeyValuePair<byte, string> Form(byte opcode, string pattern)
@@ -83,26 +83,26 @@ namespace TaliseStreamGen
                 {
                     switch (pattern[i])
                     {
-                        case "A":
+                        case "reg":
                             ushort addr = TaliseSpiRegs.GetSpiRegAddr(spiRegs, t);
                             data.Add((byte)addr);
                             data.Add((byte)(addr >> 8));
                             break;
-                        case "B":
+                        case "byte":
                             data.Add(Convert.ToByte(t, 16));
                             break;
-                        case "W":
+                        case "word":
                             ushort word = Convert.ToUInt16(t, 16);
                             data.Add((byte)word);
                             data.Add((byte)(word >> 8));
                             break;
-                        case "R":
+                        case "rN":
                             Opcode |= Register(t);
                             break;
-                        case "Rh":
+                        case "rH":
                             Opcode |= (byte)(Register(t) << 3);
                             break;
-                        case "I":
+                        case "0-7":
                             byte imm = Convert.ToByte(t, 16);
                             if (imm > 7)
                                 throw new OverflowException("must be 0-7");
@@ -131,7 +131,7 @@ namespace TaliseStreamGen
             foreach (KeyValuePair<byte, string> form in Forms)
             {
                 string[] p = form.Value.Split(' ');
-                int mask = 0xFF & ~(p.Contains("Rh") ? 0x38 : 0) & ~(p.Contains("R") || p.Contains("I") ? 0x07 : 0);
+                int mask = 0xFF & ~(p.Contains("rH") ? 0x38 : 0) & ~(p.Contains("rN") || p.Contains("0-7") ? 0x07 : 0);
                 if ((Opcode & mask) == form.Key)
                 {
                     pattern = p;
@@ -141,7 +141,7 @@ namespace TaliseStreamGen
             if (pattern == null)
                 throw new FormatException("Unknown opcode 0x" + Opcode.ToString("X2") + " at image offset 0x" + instrIndex.ToString("X"));
 
-            int count = pattern.Sum(t => t == "B" ? 1 : t == "A" || t == "W" ? 2 : 0);
+            int count = pattern.Sum(t => t == "byte" ? 1 : t == "reg" || t == "word" ? 2 : 0);
             if (dataOffset + count > streamImage.Length)
                 throw new FormatException("Data of opcode 0x" + Opcode.ToString("X2") + " at image offset 0x" + instrIndex.ToString("X") + " runs past the image");
             if (count > 0)
@@ -155,7 +155,7 @@ namespace TaliseStreamGen
 
         private static bool IsOperand(string patternToken)
         {
-            return patternToken == "A" || patternToken == "B" || patternToken == "W" || patternToken == "R" || patternToken == "Rh" || patternToken == "I";
+            return patternToken == "reg" || patternToken == "byte" || patternToken == "word" || patternToken == "rN" || patternToken == "rH" || patternToken == "0-7";
         }
 
         private static byte Register(string token)
@@ -174,25 +174,25 @@ namespace TaliseStreamGen
             {
                 switch (t)
                 {
-                    case "A":
+                    case "reg":
                         ushort addr = (ushort)(Data[d] | Data[d + 1] << 8);
                         d += 2;
                         words.Add(spiRegs.ContainsValue(addr) ? TaliseSpiRegs.GetSpiRegName(spiRegs, addr) : addr.ToString("X4"));
                         break;
-                    case "B":
+                    case "byte":
                         words.Add("0x" + Data[d++].ToString("X2"));
                         break;
-                    case "W":
+                    case "word":
                         words.Add("0x" + (Data[d] | Data[d + 1] << 8).ToString("X4"));
                         d += 2;
                         break;
-                    case "R":
+                    case "rN":
                         words.Add("R" + (Opcode & 7));
                         break;
-                    case "Rh":
+                    case "rH":
                         words.Add("R" + ((Opcode >> 3) & 7));
                         break;
-                    case "I":
+                    case "0-7":
                         words.Add((Opcode & 7).ToString(CultureInfo.InvariantCulture));
                         break;
                     default:

@@ -40,7 +40,7 @@ namespace TaliseStreamGen
             this.CancelButton = cancelButton;
             this.Text = "Stream Settings";
             this.Size = new Size(400, 420);
-            this.StartPosition = FormStartPosition.CenterParent;
+            this.StartPosition = FormStartPosition.CenterScreen;
         }
     }
 }
