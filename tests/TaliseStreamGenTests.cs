@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using StreamProc;
@@ -7,14 +8,25 @@ using Xunit;
 
 namespace Tests
 {
-    public class TaliseStreamGenTests
+    public class TaliseStreamGenTests : IDisposable
     {
-        private static string TempFile(string extension)
+        private readonly List<string> files = new List<string>();
+
+        public void Dispose()
         {
-            return Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + extension);
+            foreach (string file in files)
+                File.Delete(file);
         }
 
-        private static byte[] Assemble(TaliseStreamGenerator gen, string text)
+        private string TempFile(string extension)
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + extension);
+            files.Add(file);
+            files.Add(Path.ChangeExtension(file, ".txt"));
+            return file;
+        }
+
+        private byte[] Assemble(TaliseStreamGenerator gen, string text)
         {
             string src = TempFile(".txt"), bin = TempFile(".bin");
             File.WriteAllText(src, text);
