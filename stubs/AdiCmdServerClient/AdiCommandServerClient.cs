@@ -339,15 +339,18 @@ namespace AdiCmdServerClient
             B.SysrefSent = false;
         }
 
-        public void FpgaSetupDeframer(FpgaDeframerSelect deframer, uint iqRate_kHz, byte m, byte lanes, byte k, byte scramble, byte s, byte np, bool dualBand)
+        /// <summary>The FPGA's SERDES reference is the device clock.</summary>
+        public void FpgaSetReferenceClock(uint deviceClock_kHz) { B.FpgaReferenceClock_kHz = deviceClock_kHz; }
+
+        public void FpgaSetupDeframer(FpgaDeframerSelect deframer, uint laneRate_kHz, byte m, byte lanes, byte k, byte scramble, byte s, byte np, bool dualBand)
         {
-            B.FpgaDeframers[deframer] = new JesdLink { M = m, Lanes = lanes, K = k, Scramble = scramble, S = s, Np = np };
+            B.FpgaDeframers[deframer] = new JesdLink { LaneRate_kHz = laneRate_kHz, M = m, Lanes = lanes, K = k, Scramble = scramble, S = s, Np = np };
             B.FpgaRxDualBand = dualBand;
         }
 
-        public void FpgaSetupFramer(FpgaFramerSelect framer, uint iqRate_kHz, byte m, byte lanes, byte k, byte scramble, byte np)
+        public void FpgaSetupFramer(FpgaFramerSelect framer, uint laneRate_kHz, byte m, byte lanes, byte k, byte scramble, byte np)
         {
-            B.FpgaFramers[framer] = new JesdLink { M = m, Lanes = lanes, K = k, Scramble = scramble, Np = np };
+            B.FpgaFramers[framer] = new JesdLink { LaneRate_kHz = laneRate_kHz, M = m, Lanes = lanes, K = k, Scramble = scramble, Np = np };
         }
 
         public void FpgaSetTxCrossbar(FpgaFramerSelect framer, byte crossbar) { B.TxCrossbar[framer] = crossbar; }

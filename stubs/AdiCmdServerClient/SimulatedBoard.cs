@@ -10,6 +10,7 @@ namespace AdiCmdServerClient
     public class JesdLink
     {
         public byte M, K, S, Np, F, Lanes, Scramble, ExternalSysref, LmfcOffset;
+        public uint LaneRate_kHz;
     }
 
     public class SimulatedBoard
@@ -59,6 +60,7 @@ namespace AdiCmdServerClient
         public readonly Dictionary<DeframerSelect, FpgaFramerSelect> DeframerLinks = new Dictionary<DeframerSelect, FpgaFramerSelect>();
         public readonly Dictionary<FpgaFramerSelect, byte> TxCrossbar = new Dictionary<FpgaFramerSelect, byte>();
         public DeframerSelect DacCrossbar;
+        public uint FpgaReferenceClock_kHz;
         public bool SysrefSent, FpgaRxDualBand, TxDataRunning;
         public FpgaSampleDecimation ObsRxDecimation;
         public byte ObsRxOverSamplerEnable;

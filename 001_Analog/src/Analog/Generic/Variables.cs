@@ -21,5 +21,10 @@ namespace Analog.Generic
 
         /// <summary>True once the script view has been set up.</summary>
         public bool IronPython { get; set; }
+
+        /// <summary>Whether the Rx (framer) and Tx (deframer) links came up at the last final SYSREF.</summary>
+        public bool RxSyncStatus { get; set; }
+
+        public bool TxSyncStatus { get; set; }
     }
 }
