@@ -43,7 +43,7 @@ namespace Analog.Views
         {
             // Every link value starts at zero and the id addresses both deframers, as FramerSetup
             // does for the framers.
-            deframerId = DeframerSelect.DfrmrAB;
+            deframerId = DeframerSelect.DEFRAMER_A_AND_B;
         }
     }
 }
