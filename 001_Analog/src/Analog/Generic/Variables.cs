@@ -52,8 +52,9 @@ namespace Analog.Generic
         public double Tx1Attenuation { get; set; }
         public double Tx2Attenuation { get; set; }
 
-        /// <summary>JESD link sync of the receive and transmit legs after programming.</summary>
+        /// <summary>Whether the Rx (framer) and Tx (deframer) links came up at the last final SYSREF.</summary>
         public bool RxSyncStatus { get; set; }
+
         public bool TxSyncStatus { get; set; }
     }
 }
