@@ -2,7 +2,6 @@ using System;
 using AdiCmdServerClient;
 using System.Windows.Forms;
 using System.Reflection;
-using mtCommonFuncs;
 using TaliseApiCommands;
 using Analog.Generic;
  

@@ -8,10 +8,10 @@ using System.Linq;
 using System.Windows.Forms;
 using Analog.Generic;
 using AdiCmdServerClient;
-using AdiCmdServerClient.Talise;
+using static AdiCmdServerClient.Talise;
 using DataClass;
 using TaliseApiCommands;
-using AdiCmdServerClient.FpgaTalise;
+using static AdiCmdServerClient.FpgaTalise;
 using Analog.Views;
 
 namespace Analog.Views

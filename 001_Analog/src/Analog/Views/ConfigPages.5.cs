@@ -926,6 +926,9 @@ namespace Analog.Views
                 // stop Tx2 from being rounded.
                 attenValueChanged = Convert.ToDouble(dgvTxAttenuation[1, 0].Value);
                 //divide by 0.05dB and Round up to closest value
+                // Only a changed value is written: Mono raises CellValueChanged on every write,
+                // equal or not, which would call this handler without end.
+                if (!((decimal)Math.Ceiling(attenValueChanged * 20) / 20).Equals(dgvTxAttenuation[1, 0].Value))
                 dgvTxAttenuation[1, 0].Value =
                    (decimal)Math.Ceiling(attenValueChanged * 20) / 20;
             }
@@ -940,6 +943,9 @@ namespace Analog.Views
             try
             {
                 attenValueChanged = Convert.ToDouble(dgvTxAttenuation[1, 1].Value);
+                // Only a changed value is written: Mono raises CellValueChanged on every write,
+                // equal or not, which would call this handler without end.
+                if (!((decimal)Math.Ceiling(attenValueChanged * 20) / 20).Equals(dgvTxAttenuation[1, 1].Value))
                 dgvTxAttenuation[1, 1].Value =
                    (decimal)Math.Ceiling(attenValueChanged * 20) / 20;
             }

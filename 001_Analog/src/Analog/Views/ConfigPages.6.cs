@@ -245,7 +245,7 @@ namespace Analog.Views
             catch (Exception ex)
             {
                 apiCalls.API_LogGUIException(ex);
-                dgvFreqLO[1, 0].Value = 0;
+                dgvFreqLO[1, 0].Value = "0";
                 orxLoSelect1.AuxPll = 0;
                 
             }
@@ -254,14 +254,14 @@ namespace Analog.Views
             catch (Exception ex)
             {
                 apiCalls.API_LogGUIException(ex);
-                dgvFreqLO[2, 0].Value = 0;
+                dgvFreqLO[2, 0].Value = "NO";
             }
             try
             { dgvFreqLO[3, 0].Value = Properties.Settings.Default.RfPllSync; }
             catch (Exception ex)
             {
                 apiCalls.API_LogGUIException(ex);
-                dgvFreqLO[3, 0].Value = 0;
+                dgvFreqLO[3, 0].Value = "Disable";
             }
             try
             {

@@ -10,7 +10,6 @@ using System.Xml.Serialization;
 
 
 using AdiCmdServerClient;
-using ADIDataClass;
 using Jesd;
 using System.ComponentModel.Composition;
 
@@ -952,7 +951,7 @@ namespace Analog.Views
 
         private void EnableTx1LOLTracking()
         {
-            trackingCals1.TrkCalsTx1LOL_enable = false;
+            trackingCals1.TrkCalsTx1LOL_enable = true;
         }
 
         private void DisableTx2LOLTracking()
@@ -962,7 +961,7 @@ namespace Analog.Views
 
         private void EnableTx2LOLTracking()
         {
-            trackingCals1.TrkCalsTx2LOL_enable = false;
+            trackingCals1.TrkCalsTx2LOL_enable = true;
         }
 
         private void DisableOrx1QECTracking()
@@ -1068,7 +1067,7 @@ namespace Analog.Views
 
         private void EnableExternalTxLOLInit()
         {
-            initCals1.CalsExtTx_Enable = false;
+            initCals1.CalsExtTx_Enable = true;
         }
 
         private void DisableExternalTx1LOLTracking()

@@ -5,9 +5,6 @@ using System.ComponentModel.Composition;
 using System.Windows.Forms.DataVisualization.Charting;
 using System.Xml;
 
-using com.analog.lnxpciipexpress;
-using ViewsImporter;
-using DataGridViewNumericUpDownElements;
 using AdiCmdServerClient;
 using TaliseStreamGen;
 using Analog;

@@ -1,7 +1,6 @@
 using AdiCmdServerClient;
 using Analog.Generic;
 using DataClass;
-using DataGridViewNumericUpDownElements;
 using DigitalFilter;
 using System;
 using System.ComponentModel;

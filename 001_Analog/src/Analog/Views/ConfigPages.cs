@@ -7,12 +7,8 @@ using System.IO;
 using System.Xml.XPath;
 using iptb;
 using AdiCmdServerClient;
-using AdiCmdServerClient.FpgaTalise;
-using AdiCmdServerClient.FpgaArmMailbox;
-using AdiCmdServerClient.ArmMcs;
-using AdiCmdServerClient.ArmTx;
-using AdiCmdServerClient.Talise;
-using ViewsImporter;
+using static AdiCmdServerClient.FpgaTalise;
+using static AdiCmdServerClient.Talise;
 
 using System.ComponentModel.Composition;
 using TaliseApiCommands;
@@ -294,7 +290,7 @@ namespace Analog.Views
                     RxProfile.DdcMode == 6)
                 {
                     isDualBand = true;
-                    jesdSettings.FramerAM=jesdSettings.FramerAM/2;
+                    jesdSettings.FramerAM=(byte)(jesdSettings.FramerAM/2);
                 }
                 // With observation off, the ORx link gets zero converters and zero lanes. This has
                 // to happen before API_SetupJesd reads the struct.

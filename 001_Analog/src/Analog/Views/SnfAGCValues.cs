@@ -1,5 +1,5 @@
 using AdiCmdServerClient;
-using AdiCmdServerClient.Talise;
+using static AdiCmdServerClient.Talise;
 using DigitalFilter;
 using System.Linq;
 using System.Dynamic;

@@ -27,7 +27,7 @@ namespace ConfigTemplate.UserControls
             string[] captions = { "Inc step", "Dec step", "Rx1 inc pin", "Rx1 dec pin", "Rx2 inc pin", "Rx2 dec pin" };
             for (int i = 0; i < captions.Length; i++)
             {
-                Controls.Add(new Label { Text = captions[i], Location = new Point(4 + (i % 2) * 180, 52 + (i / 2) * 26), Size = new Size(100, 18) });
+                Controls.Add(new Label { Text = captions[i], Location = new Point(4 + (i % 2) * 186, 52 + (i / 2) * 26), Size = new Size(100, 18) });
             }
             Controls.AddRange(new Control[] { cbRx1, cbRx2, nudIncStep, nudDecStep, cbRx1Inc, cbRx1Dec, cbRx2Inc, cbRx2Dec });
             enableGpioRx(false, 0);
@@ -96,7 +96,7 @@ namespace ConfigTemplate.UserControls
 
         private static ComboBox PinList(string name, int x, int y, int pin)
         {
-            ComboBox box = new ComboBox { Name = name, Location = new Point(x, y), Width = 80, DropDownStyle = ComboBoxStyle.DropDownList };
+            ComboBox box = new ComboBox { Name = name, Location = new Point(x, y), Width = 70, DropDownStyle = ComboBoxStyle.DropDownList };
             for (int i = 0; i < gpiooinputs.PinCount; i++)
             {
                 box.Items.Add("GPIO " + i);

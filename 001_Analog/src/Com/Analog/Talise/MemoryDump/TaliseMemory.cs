@@ -3,8 +3,6 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using Analog.Generic;
-using Com.Analog.Talise.Api.Def;
-using Com.Analog.Talise.Api;
 
 namespace Com.Analog.Talise.MemoryDump
 {
