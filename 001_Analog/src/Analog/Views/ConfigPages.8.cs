@@ -25,7 +25,7 @@ namespace Analog.Views
             try
             {
                 SaveFileDialog fileSave = new SaveFileDialog();
-                fileSave.Filter = "xml Files (.csv)|*.xml";
+                fileSave.Filter = "xml Files (.xml)|*.xml";
                 fileSave.Title = "Save GUI Setup To File";
 
                 System.Windows.Forms.DialogResult result = fileSave.ShowDialog();
