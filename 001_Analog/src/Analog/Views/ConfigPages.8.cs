@@ -5,9 +5,6 @@ using System.ComponentModel.Composition;
 using System.Windows.Forms.DataVisualization.Charting;
 using System.Xml;
 
-using com.analog.lnxpciipexpress;
-using ViewsImporter;
-using DataGridViewNumericUpDownElements;
 using AdiCmdServerClient;
 using TaliseStreamGen;
 using Analog;
@@ -28,7 +25,7 @@ namespace Analog.Views
             try
             {
                 SaveFileDialog fileSave = new SaveFileDialog();
-                fileSave.Filter = "xml Files (.csv)|*.xml";
+                fileSave.Filter = "xml Files (.xml)|*.xml";
                 fileSave.Title = "Save GUI Setup To File";
 
                 System.Windows.Forms.DialogResult result = fileSave.ShowDialog();
