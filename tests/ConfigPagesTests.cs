@@ -20,20 +20,9 @@ namespace Tests
         private readonly string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
         private readonly List<Form> forms = new List<Form>();
 
-        // The view finds its resources as BaseDirectory + "Resources\\", which needs the trailing
-        // separator a program's domain has; the test host's domain is given its folder without one.
-        static ConfigPagesTests()
-        {
-            string baseDirectory = AppDomain.CurrentDomain.BaseDirectory;
-            if (!baseDirectory.EndsWith(Path.DirectorySeparatorChar.ToString()))
-            {
-                AppDomainSetup setup = (AppDomainSetup)typeof(AppDomain).GetProperty("SetupInformationNoCopy", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(AppDomain.CurrentDomain);
-                setup.ApplicationBase = baseDirectory + Path.DirectorySeparatorChar;
-            }
-        }
-
         public ConfigPagesTests()
         {
+            ProgramLayout.Ensure();
             Directory.CreateDirectory(folder);
             FileSettingsProvider.FilePath = Path.Combine(folder, "user.config");
             Restart();

@@ -1,8 +1,7 @@
-using System;
-using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Analog;
+using Analog.Views;
 using Xunit;
 
 namespace Tests
@@ -15,22 +14,10 @@ namespace Tests
             return (T)parent.Controls.Find(name, true).Single();
         }
 
-        // The script view reads its template and names the client DLL beside the executable; under the test runner
-        // that is the runner's host, so the program's files are put there as the build puts them beside Analog.exe.
-        internal static void DeployBesideHost()
-        {
-            foreach (string file in new[] { "tal_python.txt", "AdiCmdServerClient.dll" })
-            {
-                string target = Path.Combine(Application.StartupPath, file);
-                if (!File.Exists(target))
-                    File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, file), target);
-            }
-        }
-
         [Fact]
         public void ScriptViewRunsTheTemplateAgainstTheBoard()
         {
-            DeployBesideHost();
+            ProgramLayout.Ensure();
             using (MainForm form = new MainForm())
             {
                 form.Show();
@@ -41,10 +28,12 @@ namespace Tests
                 Assert.Contains("print(Link.Version())", editor.Text);
                 Assert.Contains("AdiCmdServerClient.dll", editor.Text);
 
-                editor.Text = editor.Text.Replace("$IP_ADDRESS$", "127.0.0.1").Replace("$PORT_NUM$", "55555");
+                tabs.SelectedTab = page;
                 Find<Button>(page, "runButton").PerformClick();
 
-                Assert.Contains("Simulated command server 1.0 at 127.0.0.1:55555", Find<TextBox>(page, "output").Text);
+                // The script connects to the board address of the configuration view.
+                IViewsInterface config = ViewsMEFHandler.Instance.GetViewFromConfigViews("Config");
+                Assert.Contains("Simulated command server 1.0 at " + config.TCP_Address + ":" + config.PortNum, Find<TextBox>(page, "output").Text);
             }
         }
     }

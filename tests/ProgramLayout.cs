@@ -1,0 +1,35 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+
+namespace Tests
+{
+    // Makes the test runner's process look like the program's for the views: the domain's base folder ends in a
+    // separator (the views build paths as BaseDirectory + "Resources\\"), and the files the script view reads
+    // beside the executable stand beside the runner's host, as the build puts them beside Analog.exe. The
+    // settings go to a file of the test run, not to the user's.
+    internal static class ProgramLayout
+    {
+        static ProgramLayout()
+        {
+            ConfigTemplate.Properties.FileSettingsProvider.FilePath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "user.config");
+            string baseDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            if (!baseDirectory.EndsWith(Path.DirectorySeparatorChar.ToString()))
+            {
+                AppDomainSetup setup = (AppDomainSetup)typeof(AppDomain).GetProperty("SetupInformationNoCopy", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(AppDomain.CurrentDomain);
+                setup.ApplicationBase = baseDirectory + Path.DirectorySeparatorChar;
+            }
+            foreach (string file in new[] { "tal_python.txt", "AdiCmdServerClient.dll" })
+            {
+                string target = Path.Combine(Application.StartupPath, file);
+                if (!File.Exists(target))
+                    File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, file), target);
+            }
+        }
+
+        internal static void Ensure()
+        {
+        }
+    }
+}
