@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
 using Analog.Views;
@@ -13,27 +12,10 @@ using Xunit;
 
 namespace Tests
 {
-    // The configuration view as the main window hosts it, with its settings in a file of this class.
+    // The configuration view's jobs as the main window hosts it, with its settings in a file of the test.
     [Collection("WinForms")]
-    public class ConfigPagesTests : IDisposable
+    public class ConfigPagesTests : ConfigViewTest
     {
-        private readonly string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-        private readonly List<Form> forms = new List<Form>();
-
-        public ConfigPagesTests()
-        {
-            ProgramLayout.Ensure();
-            Directory.CreateDirectory(folder);
-            FileSettingsProvider.FilePath = Path.Combine(folder, "user.config");
-            Restart();
-        }
-
-        public void Dispose()
-        {
-            forms.ForEach(f => f.Dispose());
-            Directory.Delete(folder, true);
-        }
-
         [Fact]
         public void ConfigTabOpensWithAllPagesFromSavedSettings()
         {
@@ -219,95 +201,6 @@ namespace Tests
             attenuation[1, 0].Value = "10.01";
             attenuation[1, 1].Value = 3.21;
             Assert.Equal(new object[] { 10.05m, 3.25m }, new[] { attenuation[1, 0].Value, attenuation[1, 1].Value });
-        }
-
-        /// <summary>A new start of the program: the settings are read again from their file.</summary>
-        private static void Restart()
-        {
-            Type settings = typeof(ConfigPages).Assembly.GetType("ConfigTemplate.Properties.Settings");
-            object instance = settings.GetProperty("Default").GetValue(null);
-            settings.GetMethod("Reload").Invoke(instance, null);
-        }
-
-        private ConfigPages Open()
-        {
-            Form form = new Form { Width = 1100, Height = 800 };
-            Panel panel = new Panel { Dock = DockStyle.Fill };
-            form.Controls.Add(panel);
-            forms.Add(form);
-            ConfigPages view = new ConfigPages();
-            view.CreateView(form, panel);
-            form.Show();
-            return view;
-        }
-
-        private static T Find<T>(Control root, string name) where T : Control
-        {
-            return root.Controls.Find(name, true).FirstOrDefault() as T;
-        }
-
-        private static ucJesdConfig Jesd(ConfigPages view, int link)
-        {
-            return Find<ucJesdConfig>(view, "ucJesdConfig" + link);
-        }
-
-        private static int Lanes(ucJesdConfig link)
-        {
-            CheckBox[] lanes = { link.cbSelectedFrameLane0, link.cbSelectedFrameLane1, link.cbSelectedFrameLane2, link.cbSelectedFrameLane3 };
-            return Enumerable.Range(0, 4).Where(i => lanes[i].Checked).Sum(i => 1 << i);
-        }
-
-        private static XmlElement Root(string file)
-        {
-            XmlDocument doc = new XmlDocument();
-            doc.Load(file);
-            return doc.DocumentElement;
-        }
-
-        /// <summary>
-        /// Runs an action that opens modal windows and answers them as a user would: a file dialog
-        /// gets the next file name, a message box is closed. Returns the message boxes' captions.
-        /// </summary>
-        private static List<string> WithDialogs(Action action, params string[] fileNames)
-        {
-            List<string> captions = new List<string>();
-            Queue<string> names = new Queue<string>(fileNames);
-            HashSet<Form> handled = new HashSet<Form>(Application.OpenForms.Cast<Form>());
-            using (Timer timer = new Timer { Interval = 50 })
-            {
-                timer.Tick += (s, e) =>
-                {
-                    foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Visible && handled.Add(f)).ToList())
-                    {
-                        ComboBox fileName = All(dialog).OfType<ComboBox>().FirstOrDefault(c => c.DropDownStyle == ComboBoxStyle.DropDown);
-                        if (fileName != null)
-                        {
-                            fileName.Text = names.Dequeue();
-                            All(dialog).OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open").PerformClick();
-                        }
-                        else
-                        {
-                            captions.Add(dialog.Text);
-                            dialog.Close();
-                        }
-                    }
-                };
-                timer.Start();
-                action();
-            }
-            return captions;
-        }
-
-        private static IEnumerable<Control> All(Control parent)
-        {
-            foreach (Control child in parent.Controls)
-            {
-                yield return child;
-                foreach (Control grandChild in All(child))
-                {
-                    yield return grandChild;
-                }
-            }
         }
     }
 }
