@@ -766,7 +766,7 @@ namespace Analog.Views
             Cursor = Cursors.Arrow;
             PauseStatusBar(false);
             apiCalls.API_StopScript();
-            // The "Iron Python Script" view is locked even when programming failed.
+            // The "Iron Python Script" view is unlocked even when programming failed.
             IViewsInterface viewsInspector = ViewsMEFHandler.Instance.GetViewFromConfigViews("Iron Python Script");
             viewsInspector.LockDisplay(true);
         
