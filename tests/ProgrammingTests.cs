@@ -93,7 +93,8 @@ namespace Tests
                     board.ArmRunning && board.ClkPllLocked, script.Controls.OfType<TabControl>().Single().Enabled });
             Assert.Equal(new object[] { device != 1, device != 0, device != 0, 3000000000UL },
                 new object[] { board.RxChannel != Talise.RxChannel.RxOff, board.TxChannel != Talise.TxChannel.TxOff, board.ObsRxChannel != Talise.ObsRxChannel.ObsRxOff, board.RfPllFrequency_Hz });
-            Assert.Equal(device == 1 ? orxFramer : rxFramer, device == 1 ? "Framer " + "AB"[(int)board.ObsRxFramer] : "Framer " + "AB"[(int)board.RxFramer]);
+            Talise.FramerSelect framer = device == 1 ? board.ObsRxFramer : board.RxFramer;
+            Assert.Equal(device == 1 ? orxFramer : rxFramer, framer == Talise.FramerSelect.FRAMER_A ? "Framer A" : "Framer B");
             Assert.Equal(unlocked, transceiverViews.Where(name => ((TransceiverView)ViewsMEFHandler.Instance.GetViewFromTransceiverViews(name)).Enabled));
             Assert.Equal("3000", Root(FileSettingsProvider.FilePath).SelectSingleNode("setting[@name='TxPll']").InnerText);
         }
