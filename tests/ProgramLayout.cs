@@ -22,9 +22,7 @@ namespace Tests
             }
             foreach (string file in new[] { "tal_python.txt", "AdiCmdServerClient.dll" })
             {
-                string target = Path.Combine(Application.StartupPath, file);
-                if (!File.Exists(target))
-                    File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, file), target);
+                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, file), Path.Combine(Application.StartupPath, file), true);
             }
         }
 
