@@ -79,9 +79,28 @@ namespace AdiCmdServerClient
         public byte Rx1Gain, Rx2Gain, ObsRx1Gain, ObsRx2Gain;
         public GainMode RxGainMode;
         public bool RxAgcSetUp;
-        public RxAgcControlClass AgcControl = new RxAgcControlClass();
-        public RxAgcPowerClass AgcPower = new RxAgcPowerClass();
-        public RxAgcPeakClass AgcPeak = new RxAgcPeakClass();
+        // The AGC registers start at the chip's power-on values (the program's AGC defaults).
+        public RxAgcControlClass AgcControl = new RxAgcControlClass
+        {
+            agcPeakWaitTime = 2, agcRx1MaxGainIndex = 255, agcRx1MinGainIndex = 195, agcRx2MaxGainIndex = 255, agcRx2MinGainIndex = 195,
+            agcGainUpdateCounter_us = 500, agcSlowLoopSettlingDelay = 16, agcChangeGainIfThreshHigh = 1, agcPeakThreshGainControlMode = 1
+        };
+        public RxAgcPowerClass AgcPower = new RxAgcPowerClass
+        {
+            powerEnableMeasurement = 1, powerUseRfirOut = 1, underRangeHighPowerThresh = 15, underRangeLowPowerThresh = 2,
+            underRangeHighPowerGainStepRecovery = 2, underRangeLowPowerGainStepRecovery = 4, powerMeasurementDuration = 5,
+            rx1TddPowerMeasDuration = 5, rx1TddPowerMeasDelay = 1, rx2TddPowerMeasDelay = 5, rx2TddPowerMeasDuration = 1,
+            upper0PowerThresh = 10, upper1PowerThresh = 2, powerLogShift = 1, overRangeLowPowerGainStepAttack = 4, overRangeHighPowerGainStepAttack = 2
+        };
+        public RxAgcPeakClass AgcPeak = new RxAgcPeakClass
+        {
+            agcUnderRangeLowInterval_ns = 4000, agcUnderRangeMidInterval = 2, agcUnderRangeHighInterval = 4, apdHighThresh = 37, apdLowThresh = 26,
+            apdUpperThreshPeakExceededCnt = 6, apdLowerThreshPeakExceededCnt = 3, apdGainStepAttack = 4, apdGainStepRecovery = 2,
+            enableHb2Overload = 1, hb2OverloadDurationCnt = 1, hb2OverloadThreshCnt = 1, hb2HighThresh = 203, hb2UnderRangeLowThresh = 80,
+            hb2UnderRangeMidThresh = 100, hb2UnderRangeHighThresh = 128, hb2UpperThreshPeakExceededCnt = 6, hb2LowerThreshPeakExceededCnt = 3,
+            hb2GainStepHighRecovery = 2, hb2GainStepLowRecovery = 8, hb2GainStepMidRecovery = 4, hb2GainStepAttack = 4, hb2ThreshConfig = 3,
+            hb2UnderRangeLowThreshExceededCnt = 6, hb2UnderRangeMidThreshExceededCnt = 6
+        };
         public readonly Dictionary<RxChannel, RxGainCtrlPin> RxGainCtrlPins = new Dictionary<RxChannel, RxGainCtrlPin>();
         public uint GpioOutputEnable, GpioSourceCtrl;
         public byte GpioMonitorIndex, GpioMonitorMask;
