@@ -59,6 +59,7 @@ namespace Analog.Views
             {
                 button.CheckedChanged += Selection_CheckedChanged;
             }
+            btnUpdate.Click += btnUpdate_Click;
         }
 
         public AgcMode Mode
@@ -106,25 +107,68 @@ namespace Analog.Views
             agcValues.RdWrInitStructure(false);
             agcValues.ConvertByteToDbfs();
             loading = true;
-            foreach (KeyValuePair<string, Control> entry in dict)
+            foreach (KeyValuePair<string, FieldInfo> row in FieldRows())
             {
-                string field = AGC_DAL.GetDllName(entry.Key);
-                if (field != string.Empty)
+                Control ctrl = dict[row.Key];
+                object value = row.Value.GetValue(agcValues);
+                if (ctrl is ComboBox)
                 {
-                    FieldInfo info = null;
-                    object value = agcValues.GetFieldValue(field, ref info);
-                    if (entry.Value is ComboBox)
-                    {
-                        ((ComboBox)entry.Value).SelectedIndex = Convert.ToInt32(value);
-                    }
-                    else
-                    {
-                        ((NumericUpDown)entry.Value).Value = Convert.ToDecimal(value);
-                    }
-                    loadedValues[entry.Key] = Value(entry.Value);
+                    ((ComboBox)ctrl).SelectedIndex = Convert.ToInt32(value);
+                }
+                else
+                {
+                    ((NumericUpDown)ctrl).Value = Convert.ToDecimal(value);
+                }
+                loadedValues[row.Key] = Value(ctrl);
+                if (ctrl.BackColor == Color.Yellow)
+                {
+                    ctrl.BackColor = Color.White;
                 }
             }
             loading = false;
+        }
+
+        /// <summary>
+        /// Update: the shown values go to their AGCValues fields and from there to the device's AGC
+        /// registers; the gain control mode follows the chosen mode (Manual or AGC). The display
+        /// then shows what the device holds.
+        /// </summary>
+        private void btnUpdate_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                foreach (KeyValuePair<string, FieldInfo> row in FieldRows())
+                {
+                    ComboBox box = dict[row.Key] as ComboBox;
+                    object value = box != null ? (object)box.SelectedIndex : ((NumericUpDown)dict[row.Key]).Value;
+                    row.Value.SetValue(agcValues, Convert.ChangeType(value, row.Value.FieldType));
+                }
+                agcValues.RdWrInitStructure(true);
+                agcValues.EnableAGC(Mode != AgcMode.Manual);
+                ReadChipAndUpdateDisplay();
+            }
+            catch (Exception ex)
+            {
+                TaliseApiCommands.Api.Instance.API_LogGUIException(ex);
+                MessageBox.Show(ex.Message, "AGC Update", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        /// <summary>The shown rows tied to an AGCValues field (column DllAccess), with that field.</summary>
+        private List<KeyValuePair<string, FieldInfo>> FieldRows()
+        {
+            List<KeyValuePair<string, FieldInfo>> rows = new List<KeyValuePair<string, FieldInfo>>();
+            foreach (string key in dict.Keys)
+            {
+                string field = AGC_DAL.GetDllName(key);
+                if (field != string.Empty)
+                {
+                    FieldInfo info = null;
+                    agcValues.GetFieldValue(field, ref info);
+                    rows.Add(new KeyValuePair<string, FieldInfo>(key, info));
+                }
+            }
+            return rows;
         }
 
         public bool HasKey(string key)

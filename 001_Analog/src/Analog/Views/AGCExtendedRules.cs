@@ -66,9 +66,11 @@ namespace Analog.Views
 
         /// <summary>
         /// Checks the control named keyValue against its paired limits, then recolors it and its
-        /// partners. Only the first matching rule runs. A key with no rule falls through to the
-        /// plain numeric check at the end. The result is shown only through colors, help text and
-        /// button state: the method returns true in every path, even after an exception.
+        /// partners. Only the first matching rule runs, except that an HB2 under-range high
+        /// threshold not above HB2 High goes on to its order check against mid and low. A key with
+        /// no rule falls through to the plain numeric check at the end. The result is shown only
+        /// through colors, help text and button state: the method returns true in every path, even
+        /// after an exception.
         /// </summary>
         public bool IsValueOk(string keyValue)
         {
@@ -148,20 +150,21 @@ namespace Analog.Views
                     bool okLow = ucAGC.HasKey(refKeyLow) ? IsLessThen(valueKey, refKeyLow) : true;
                     bool okLow2 = true;
                     SetErrVisibility(valueKey, refKeyLow, okLow, null, okLow2);
-                    return true;
+                    if (!okLow) return true;
                 }
-                valueKey = HB2_UNDER_RANGE_HIGH_POWER_THRESH;
+                valueKey = HB2_UNDER_RANGE_HIGH_THRESH;
                 if (keyValue.Equals(valueKey))
                 {
                     refKeyLow = HB2_HIGH_THRESH;
                     bool okLow = ucAGC.HasKey(refKeyLow) ? IsLessThen(valueKey, refKeyLow) : true;
                     bool okLow2 = true;
                     SetErrVisibility(valueKey, refKeyLow, okLow, null, okLow2);
-                    return true;
+                    if (!okLow) return true;
                 }
 
-                // Three-level order, high >= mid and high >= low. With high -6, mid -12, low -18
-                // all pass. Raising mid to -5 turns mid and high red.
+                // Three-level order, high >= mid and high >= low, checked once the high threshold
+                // is not above HB2 High. With high -6, mid -12, low -18 all pass. Raising mid to
+                // -5 turns mid and high red.
                 valueKey = HB2_UNDER_RANGE_HIGH_THRESH_DBFS;
                 if (keyValue.Equals(valueKey))
                 {

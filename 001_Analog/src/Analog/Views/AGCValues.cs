@@ -419,23 +419,23 @@ namespace Analog.Views
             // previous values.
             try
             {
-                if (apdHighThreshDBFS > 0) apdHighThresh = APD_DBFSToByte(apdHighThreshDBFS);
-                if (apdLowThreshDBFS > 0) apdLowThresh = APD_DBFSToByte(apdLowThreshDBFS);
+                if (apdHighThreshDBFS < 0) apdHighThresh = APD_DBFSToByte(apdHighThreshDBFS);
+                if (apdLowThreshDBFS < 0) apdLowThresh = APD_DBFSToByte(apdLowThreshDBFS);
 
-                if (hb2UnderRangeLowThreshDBFS > 0) hb2UnderRangeLowThresh = HB2_DBFSToByte(hb2UnderRangeLowThreshDBFS);
-                if (hb2UnderRangeMidThreshDBFS > 0) hb2UnderRangeMidThresh = HB2_DBFSToByte(hb2UnderRangeMidThreshDBFS);
-                if (hb2UnderRangeLowThreshDBFS > 0) hb2UnderRangeLowThresh = HB2_DBFSToByte(hb2UnderRangeLowThreshDBFS);
-                if (hb2HighThreshDBFS > 0) hb2HighThresh = HB2_DBFSToByte(hb2HighThreshDBFS);
+                if (hb2UnderRangeLowThreshDBFS < 0) hb2UnderRangeLowThresh = HB2_DBFSToByte(hb2UnderRangeLowThreshDBFS);
+                if (hb2UnderRangeMidThreshDBFS < 0) hb2UnderRangeMidThresh = HB2_DBFSToByte(hb2UnderRangeMidThreshDBFS);
+                if (hb2UnderRangeHighThreshDBFS < 0) hb2UnderRangeHighThresh = HB2_DBFSToByte(hb2UnderRangeHighThreshDBFS);
+                if (hb2HighThreshDBFS < 0) hb2HighThresh = HB2_DBFSToByte(hb2HighThreshDBFS);
 
 
-                if (underRangeHighPowerThreshDBFS > 0) underRangeHighPowerThresh = APD_DBFSToByte(underRangeHighPowerThreshDBFS);
-                if (underRangeLowPowerThreshDBFS > 0) underRangeLowPowerThresh = APD_DBFSToByte(underRangeLowPowerThreshDBFS);
+                if (underRangeHighPowerThreshDBFS < 0) underRangeHighPowerThresh = APD_DBFSToByte(underRangeHighPowerThreshDBFS);
+                if (underRangeLowPowerThreshDBFS < 0) underRangeLowPowerThresh = APD_DBFSToByte(underRangeLowPowerThreshDBFS);
 
-                if (upper1PowerThreshDBFS > 0 & upper0PowerThreshDBFS > 0) upper1PowerThresh = (byte)(upper1PowerThreshDBFS - upper0PowerThreshDBFS);
-                if (upper0PowerThreshDBFS > 0) upper0PowerThresh = (byte)(upper0PowerThreshDBFS * -1);
+                if (upper1PowerThreshDBFS < 0 & upper0PowerThreshDBFS < 0) upper1PowerThresh = (byte)(upper1PowerThreshDBFS - upper0PowerThreshDBFS);
+                if (upper0PowerThreshDBFS < 0) upper0PowerThresh = (byte)(upper0PowerThreshDBFS * -1);
 
-                if (upper1PowerThreshDBFS > 0 & upper0PowerThreshDBFS > 0) underRangeLowPowerThresh = (byte)(upper1PowerThreshDBFS - upper0PowerThreshDBFS);
-                if (underRangeHighPowerThreshDBFS > 0) underRangeHighPowerThresh = (byte)(underRangeHighPowerThreshDBFS * -1);
+                if (underRangeLowPowerThreshDBFS < 0 & underRangeHighPowerThreshDBFS < 0) underRangeLowPowerThresh = (byte)(underRangeHighPowerThreshDBFS - underRangeLowPowerThreshDBFS);
+                if (underRangeHighPowerThreshDBFS < 0) underRangeHighPowerThresh = (byte)(underRangeHighPowerThreshDBFS * -1);
 
 
             }
