@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading;
 using AdiCmdServerClient;
 using Analog.Generic;
 using Analog.LogWindow;
@@ -424,10 +425,22 @@ namespace TaliseApiCommands
             Call("StartFrequencyHopping", hopFrequencies_Hz.ToArray(), enable, gpio, mode == Talise_enum.FH_RUN_MODE.FH_RUN_MODE_CONTINUOUS, 0);
         }
 
-        /// <summary>Hops through the list, dwelling at each frequency; once, or continuously.</summary>
+        /// <summary>
+        /// Hops through the list, tuning the RF PLL to each frequency and dwelling there dwellTime ms;
+        /// once, or continuously until the calling thread is aborted.
+        /// </summary>
         public void API_SetFhmHopNonGpioMode(Talise_enum.FH_RUN_MODE mode, byte enable, List<ulong> hopFrequencies_Hz, int dwellTime)
         {
-            Call("StartFrequencyHopping", hopFrequencies_Hz.ToArray(), enable, GpioSel.GPIO_INVALID, mode == Talise_enum.FH_RUN_MODE.FH_RUN_MODE_CONTINUOUS, dwellTime);
+            bool continuous = mode == Talise_enum.FH_RUN_MODE.FH_RUN_MODE_CONTINUOUS;
+            Call("StartFrequencyHopping", hopFrequencies_Hz.ToArray(), enable, GpioSel.GPIO_INVALID, continuous, dwellTime);
+            do
+            {
+                foreach (ulong frequency_Hz in hopFrequencies_Hz)
+                {
+                    Call("SetPllFrequency", Talise.PllName.LoPll, frequency_Hz);
+                    Thread.Sleep(dwellTime);
+                }
+            } while (continuous && hopFrequencies_Hz.Count > 0);
         }
         #endregion
     }

@@ -502,7 +502,7 @@ namespace Analog.Views
                 localThread.isExtenTrigger = radioButtonFHExtTrig.Checked;
                 localThread.dwellTime = int.Parse(numericUpDownFHDwellTime.Text);
 
-                int indexSelected = listBoxFHTrigPin.TopIndex;
+                int indexSelected = listBoxFHTrigPin.SelectedIndex;
                 // Only list positions 0 to 15 are cast to GpioSel. Any other index leaves
                 // GpioSelect as the new instance set it.
                 if (localThread.isExtenTrigger && indexSelected >= 0 && indexSelected <= 15)
@@ -600,13 +600,10 @@ namespace Analog.Views
                                     buttonFHStartStop.Text = ((FHEventArgs)fheargs).Running == 0 ? "Start Freq Hopping" : "Stop Freq Hopping";
                                 }
                             ));
+                            // This runs on the hop thread as it ends, so it only clears the state.
                             FrequencyHppingThread.isRunning = false;
-                            FrequencyHppingThread.oThread.Abort();
                             FrequencyHppingThread.oThread = null;
                             FrequencyHppingThread.runMode = Talise_enum.FH_RUN_MODE.FH_RUN_MODE_SINGLE_SHOT; //Reset loop
-                            FrequencyHppingThread.oThread.Join();
-                            FrequencyHppingThread.oThread.Abort();
-                            FrequencyHppingThread.oThread = null;
                         };
                     FrequencyHppingThread.oThread.Start();
                     // IsBackground can be set after Start. A background thread does not keep the
