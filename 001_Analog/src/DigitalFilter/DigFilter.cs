@@ -607,7 +607,7 @@ namespace DigitalFilter
             {
                 // Must calculate adc data rate if RX_OUTPUTRATE != DFIR output
                 // Required to allow reconstruction of network at different RTX frequencies
-                adcDataRate = rxfirOutputRate*RXFIR_DECIMATION;
+                adcDataRate = rxfirOutputRate;
                 // These assignments make two fields refer to one list instead of copying it. A
                 // later Clear on either field empties both.
                 rxfirStageOutput = rxfirInput;

@@ -151,6 +151,8 @@ namespace Analog.Views
             tcConfig.Refresh();
             bool check = false;
             check = filter.Rx_OpenFileForData(cbObsProfileSelect.Text, ObsRxProfile, customProfile);
+            // The response curves the summary pages export, with this profile's ADC STF.
+            if (check) filter.Rx_DigitalFilters(ObsRxProfile.AdcProfileFileName, customPath);
 
         }
 
