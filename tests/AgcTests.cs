@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using AdiCmdServerClient;
 using Analog.Views;
-using TaliseApiCommands;
 using Xunit;
 
 namespace Tests
@@ -27,8 +26,7 @@ namespace Tests
         {
             ConfigPages view = Open();
             AGC agc = Find<AGC>(view, "ucRxAGC");
-            Api.Instance.API_StartScript("127.0.0.1", 50200);
-            SimulatedBoard board = SimulatedBoard.At("127.0.0.1", 50200);
+            SimulatedBoard board = ConfigJobsTests.Board(50200);
             Find<TabControl>(view, "tcConfig").SelectedTab = Find<TabPage>(view, "tabAgc");
             Find<RadioButton>(agc, "rBtnAdvanced").Checked = true;
             Find<RadioButton>(agc, "rBtnPower").Checked = true;

@@ -25,6 +25,13 @@ namespace Tests
             Find<TabControl>(view, "tcConfig").SelectedTab = Find<TabPage>(view, page);
         }
 
+        /// <summary>Connects the program to the board at this port of this machine, as programming does.</summary>
+        internal static SimulatedBoard Board(int port)
+        {
+            Api.Instance.API_StartScript("127.0.0.1", port);
+            return SimulatedBoard.At("127.0.0.1", port);
+        }
+
         [Fact]
         public void GainTableLoadsRejectsOutOfRangeCellsSavesAndWritesThroughATemporaryFile()
         {
@@ -74,8 +81,7 @@ namespace Tests
         public void HoppingRunsOnTheBoardUntilStoppedAndOnTheChosenTriggerPin()
         {
             ConfigPages view = Open();
-            Api.Instance.API_StartScript("127.0.0.1", 50201);
-            SimulatedBoard board = SimulatedBoard.At("127.0.0.1", 50201);
+            SimulatedBoard board = Board(50201);
             Show(view, "tabFreqHopping");
             Button start = Find<Button>(view, "buttonFHStartStop");
             Assert.Equal(new[] { "" }, WithDialogs(start.PerformClick));
@@ -126,8 +132,7 @@ namespace Tests
         public void GpioCheckShowsTheActivePinsAndProgramSetsThemOnTheBoard()
         {
             ConfigPages view = Open();
-            Api.Instance.API_StartScript("127.0.0.1", 50202);
-            SimulatedBoard board = SimulatedBoard.At("127.0.0.1", 50202);
+            SimulatedBoard board = Board(50202);
             Show(view, "tabGpio");
             foreach (string enable in new[] { "cBRxMgcPinCtrlEnable", "cBGpioInputPinLevelEnable", "cBGpioMonitorEnable" })
             {
