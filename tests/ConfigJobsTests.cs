@@ -84,6 +84,7 @@ namespace Tests
             SimulatedBoard board = Board(50201);
             Show(view, "tabFreqHopping");
             Button start = Find<Button>(view, "buttonFHStartStop");
+            Variables.Instance.DeviceProgrammed = false;
             Assert.Equal(new[] { "" }, WithDialogs(start.PerformClick));
             Assert.Null(board.HopFrequencies_Hz);
 
