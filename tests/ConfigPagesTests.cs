@@ -1,12 +1,10 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
 using Analog.Views;
 using ConfigTemplate.Properties;
-using Jesd;
 using TaliseApiCommands;
 using Xunit;
 

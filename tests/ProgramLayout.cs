@@ -8,7 +8,9 @@ namespace Tests
     // Makes the test runner's process look like the program's for the views: the domain's base folder ends in a
     // separator (the views build paths as BaseDirectory + "Resources\\"), and the files the script view reads
     // beside the executable stand beside the runner's host, as the build puts them beside Analog.exe. The
-    // settings go to a file of the test run, not to the user's.
+    // settings go to a file of the test run, not to the user's. Mono's file dialogs open in the folder they
+    // last closed in (kept in ~/.mono/mwf_config) and hang when it is gone, as an earlier run's clone is: such a
+    // folder is forgotten.
     internal static class ProgramLayout
     {
         static ProgramLayout()
@@ -19,6 +21,13 @@ namespace Tests
             {
                 AppDomainSetup setup = (AppDomainSetup)typeof(AppDomain).GetProperty("SetupInformationNoCopy", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(AppDomain.CurrentDomain);
                 setup.ApplicationBase = baseDirectory + Path.DirectorySeparatorChar;
+            }
+            Type dialogMemory = typeof(Form).Assembly.GetType("System.Windows.Forms.MWFConfig");
+            if (dialogMemory != null)
+            {
+                string lastFolder = dialogMemory.GetMethod("GetValue").Invoke(null, new object[] { "FileDialog", "LastFolder" }) as string;
+                if (lastFolder != null && !Directory.Exists(lastFolder))
+                    dialogMemory.GetMethod("RemoveClassValue").Invoke(null, new object[] { "FileDialog", "LastFolder" });
             }
             foreach (string file in new[] { "tal_python.txt", "AdiCmdServerClient.dll" })
             {
