@@ -24,9 +24,17 @@ namespace Tests
         private static byte[] Assemble(string text)
         {
             string src = Path.GetTempFileName(), bin = Path.GetTempFileName();
-            File.WriteAllText(src, text);
-            new StreamGen().GenerateStream(src, bin);
-            return File.ReadAllBytes(bin);
+            try
+            {
+                File.WriteAllText(src, text);
+                new StreamGen().GenerateStream(src, bin);
+                return File.ReadAllBytes(bin);
+            }
+            finally
+            {
+                File.Delete(src);
+                File.Delete(bin);
+            }
         }
 
         [Fact]
