@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using TaliseApiCommands;
 
 namespace Analog
 {
@@ -10,6 +11,11 @@ namespace Analog
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+            Application.ThreadException += (sender, e) =>
+            {
+                Api.Instance.API_LogGUIException(e.Exception);
+                MessageBox.Show(e.Exception.Message);
+            };
             Application.Run(new MainForm());
         }
     }
