@@ -129,8 +129,8 @@ namespace Analog.Views
             customProfile = false;
             customPath = string.Empty;
             validCustomProfile = false;
-            cbDevice_SelectedIndexChanged(this, EventArgs.Empty);
             DeviceClockSelectedIndexChanged(this, EventArgs.Empty);
+            cbDevice_SelectedIndexChanged(this, EventArgs.Empty);
         }
 
         #endregion
@@ -330,6 +330,8 @@ namespace Analog.Views
             EnableTx1Attenuation();
             EnableTx2Attenuation();
             InsertTxSummaryTab();
+            ucJesdConfig3.EnableJesdGroupBox(true, ucJesdConfig3);
+            ucJesdConfig4.EnableJesdGroupBox(true, ucJesdConfig4);
         }
 
         #endregion
