@@ -52,16 +52,22 @@ namespace Tests
                 Find<ComboBox>(view, "cbRxProfileSelect").Enabled, Find<CheckBox>(view, "cbTx1LOL").Enabled, Find<CheckBox>(view, "cbExtTxLOLInit").Enabled });
 
             device.SelectedIndex = 2;
-            Find<ComboBox>(view, "cbRxChanSel").SelectedIndex = 0;
+            Find<ComboBox>(view, "cbRxChanSel").SelectedIndex = 2;
             Find<ComboBox>(view, "cbDeviceClock").SelectedItem = "245.76MHz";
             Assert.Equal(2, Find<ComboBox>(view, "cbRxProfileSelect").Items.Count);
             Find<ComboBox>(view, "cbRxProfileSelect").SelectedItem = "Rx 200MHz, IQrate 245.76MHz";
+            Find<ComboBox>(view, "cbRxChanSel").SelectedIndex = 0;
             // One Rx channel: M 2 at 245.76 MHz, 16 bits, 8b/10b: 9830.4 Mbps on one lane.
             Assert.Equal(new object[] { (byte)2, 245.76, 9830.4 }, new object[] { Jesd(view, 1).MValue, Jesd(view, 1).IqRate_MHz, Math.Round(Jesd(view, 1).LaneRateValue_MHz, 3) });
 
             Find<ComboBox>(view, "cbObsRxChanSel").SelectedIndex = 2;
             Assert.Equal(new object[] { (byte)4, true }, new object[] { Jesd(view, 2).MValue, Find<CheckBox>(view, "cbOrx2QEC").Enabled });
             Assert.Equal(0, Lanes(Jesd(view, 1)) & Lanes(Jesd(view, 2)));
+            // Where too few lanes are free, the link shares all it needs rather than taking an odd count above the lane rate limit.
+            Jesd(view, 1).cbSelectedFrameLane0.Checked = false;
+            Jesd(view, 1).cbSelectedFrameLane2.Checked = true;
+            Find<ComboBox>(view, "cbObsProfileSelect").SelectedItem = "ORx 400MHz, IQrate 491.52MHz";
+            Assert.Equal(new object[] { 15, 9830.4 }, new object[] { Lanes(Jesd(view, 2)), Math.Round(Jesd(view, 2).LaneRateValue_MHz, 3) });
         }
 
         [Fact]

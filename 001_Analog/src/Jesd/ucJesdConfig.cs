@@ -147,9 +147,10 @@ namespace Jesd
             {
                 free += t ? 0 : 1;
             }
+            bool share = free < count;
             for (int i = 0; i < mine.Length; i++)
             {
-                bool use = count > 0 && (!taken[i] || free < count);
+                bool use = count > 0 && (!taken[i] || share);
                 mine[i].Checked = use;
                 count -= use ? 1 : 0;
             }

@@ -395,6 +395,7 @@ namespace Analog.Views
             "RX2 Enabled",
             "RX1 and RX2 Enabled",
             "RX Disabled"});
+            this.cbRxChanSel.SelectedIndexChanged += new System.EventHandler(this.cbProfileSelect_SelectedIndexChanged);
             // 
             // lblRxProfile
             // 
@@ -430,6 +431,7 @@ namespace Analog.Views
             "TX2 Enabled",
             "TX1 and TX2 Enabled",
             "TX Disabled"});
+            this.cbTxChanSel.SelectedIndexChanged += new System.EventHandler(this.cbTxProfileSelect_SelectedIndexChanged);
             // 
             // lblTxProfile
             // 
@@ -739,6 +741,7 @@ namespace Analog.Views
             "Framer A",
             "Framer B",
             "Framer A and B"});
+            this.cbFramer.SelectedIndexChanged += new System.EventHandler(this.cbProfileSelect_SelectedIndexChanged);
             // 
             // lblOrxFramer
             // 
@@ -757,6 +760,7 @@ namespace Analog.Views
             "Framer A",
             "Framer B",
             "Framer A and B"});
+            this.cbOrxFramer.SelectedIndexChanged += new System.EventHandler(this.cbObsProfileSelect_SelectedIndexChanged);
             // 
             // lblDeframer
             // 
@@ -775,6 +779,7 @@ namespace Analog.Views
             "Deframer A",
             "Deframer B",
             "Deframer A and B"});
+            this.cbDeframer.SelectedIndexChanged += new System.EventHandler(this.cbTxProfileSelect_SelectedIndexChanged);
             // 
             // cbSysRef
             // 
