@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text;
 using static AdiCmdServerClient.FpgaTalise;
 using static AdiCmdServerClient.Talise;
 
@@ -49,6 +50,18 @@ namespace AdiCmdServerClient
                 return Board;
             }
         }
+
+        #region Board
+        public string GetPcbName() { return B.PcbName; }
+
+        public string GetSerialNumber() { return B.SerialNumber; }
+
+        public string GetBoardType() { return B.BoardType; }
+
+        public uint GetRefClock() { return B.RefClock_Hz; }
+
+        public string GetFpgaVersion() { return B.FpgaVersion; }
+        #endregion
 
         #region Registers
         public byte SpiRead(ushort address) { return B.Spi[address]; }
@@ -181,6 +194,12 @@ namespace AdiCmdServerClient
         }
 
         public bool GetArmRunning() { return B.ArmRunning; }
+
+        /// <summary>The loaded firmware's version: the text its image begins with, up to the first line end.</summary>
+        public string GetArmVersion()
+        {
+            return Encoding.ASCII.GetString(B.ArmMemory ?? new byte[0]).Split('\r', '\n')[0];
+        }
 
         /// <summary>Init calibrations need the running ARM and a locked RF PLL; a failure leaves its reason as status.</summary>
         public void RunInitCals(uint initCalMask)

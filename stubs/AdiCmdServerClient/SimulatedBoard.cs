@@ -20,6 +20,11 @@ namespace AdiCmdServerClient
         public string Address { get; private set; }
         public string ServerVersion { get; private set; }
 
+        // What the daughter card's EEPROM holds (a board with the clock chip is of type "CE"), its
+        // reference clock and the FPGA's version.
+        public string PcbName = "Simulated evaluation board", SerialNumber = "000001", BoardType = "CE", FpgaVersion = "1.0";
+        public uint RefClock_Hz = 30720000;
+
         // Registers: SPI bytes of the device, 32-bit FPGA words (36 is the DDR3 calibration status).
         public readonly byte[] Spi = new byte[0x10000];
         public readonly Dictionary<ushort, uint> Fpga = new Dictionary<ushort, uint> { { 36, 0x01 } };

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Threading;
 using AdiCmdServerClient;
 using Analog.Generic;
@@ -11,6 +12,21 @@ namespace TaliseApiCommands
     public partial class Api
     {
         private byte tcxoBuffAmp;
+
+        #region Board
+        /// <summary>
+        /// Reads what the board reports of itself, as the daughter card labels name it: PCB name, serial
+        /// number, reference clock, FPGA version and command server version. PCB name and board type
+        /// go to the shared PcbName and BoardType.
+        /// </summary>
+        public string[] API_GetBoardInfo()
+        {
+            Variables.Instance.PcbName = (string)Call("GetPcbName");
+            Variables.Instance.BoardType = (string)Call("GetBoardType");
+            return new[] { Variables.Instance.PcbName, (string)Call("GetSerialNumber"), ((uint)Call("GetRefClock") / 1e6).ToString(CultureInfo.InvariantCulture) + " MHz",
+                (string)Call("GetFpgaVersion"), (string)Call("Version") };
+        }
+        #endregion
 
         #region Clocks and PLLs
         public void API_InitAD9528(uint vcxo_Hz, uint refClk_Hz, uint clockOut_Hz)
@@ -155,7 +171,6 @@ namespace TaliseApiCommands
             byte externalSysref, byte serializerLanesEnabled, byte serializerLaneCrossbar, byte lmfcOffset, byte newSysrefOnRelink,
             byte obsRxSyncbSelect, byte overSample, byte f)
         {
-            CheckLink("Framer " + framerId, m, s, np, serializerLanesEnabled);
             Call("InitFramer", framerId, bankId, deviceId, laneId, m, k, s, np, scramble, externalSysref, serializerLanesEnabled,
                 serializerLaneCrossbar, lmfcOffset, newSysrefOnRelink, obsRxSyncbSelect, overSample, f);
         }
@@ -164,18 +179,8 @@ namespace TaliseApiCommands
             byte externalSysref, byte deserializerLanesEnabled, byte deserializerLaneCrossbar, byte lmfcOffset, byte newSysrefOnRelink,
             byte syncbSelect, byte np)
         {
-            CheckLink("Deframer " + deframerId, m, s, np, deserializerLanesEnabled);
             Call("InitDeframer", deframerId, deviceId, laneId, bankId, m, k, s, scramble, externalSysref, deserializerLanesEnabled,
                 deserializerLaneCrossbar, lmfcOffset, newSysrefOnRelink, syncbSelect, np);
-        }
-
-        private void CheckLink(string name, byte m, byte s, byte np, byte lanes)
-        {
-            int bitsPerLane = 8 * LaneCount(lanes);
-            if (CheckHeader && lanes != 0 && (m * s * np == 0 || m * s * np % bitsPerLane != 0))
-            {
-                throw new ArgumentException(name + ": M " + m + ", S " + s + " and Np " + np + " do not fill whole octets on " + LaneCount(lanes) + " lanes");
-            }
         }
 
         private static int LaneCount(byte lanes)
@@ -286,6 +291,12 @@ namespace TaliseApiCommands
             Call("LoadArmFirmware", armFirmwareFile);
             Call("LoadStream", streamFile);
             return (bool)Call("GetArmRunning");
+        }
+
+        /// <summary>The version of the ARM firmware the board runs.</summary>
+        public string API_GetArmVersion()
+        {
+            return (string)Call("GetArmVersion");
         }
 
         public void API_InitCals(uint initCalMask)

@@ -98,22 +98,16 @@ namespace TaliseApiCommands
             }
         }
 
-        /// <summary>
-        /// When set, API_InitFramer and API_InitDeframer refuse a link whose converters, samples and
-        /// bits (M * S * Np) do not fill whole octets on its lanes. The JESD section turns it on.
-        /// </summary>
         public bool CheckHeader { get; set; }
 
         public void API_JesdStartScript()
         {
             API_AddHeader("JESD");
-            CheckHeader = true;
         }
 
         public void API_JesdEndScript()
         {
             API_AddHeader("End of JESD");
-            CheckHeader = false;
         }
 
         /// <summary>

@@ -1,5 +1,5 @@
-using System.Configuration;
 using System.Reflection;
+using TaliseApiCommands;
 
 namespace Analog.Generic
 {
@@ -35,13 +35,12 @@ namespace Analog.Generic
         }
 
         /// <summary>
-        /// The ARM firmware version the program runs, as "version" or "version (build note)". The
-        /// board's client does not report one, so it is the version the program's config names
-        /// (ARM_VERSION); empty when the config names none.
+        /// The version of the ARM firmware being used, as "version" or "version (build note)": what
+        /// the board reports once the firmware is loaded.
         /// </summary>
         public string AppArmVersion
         {
-            get { return ConfigurationManager.AppSettings["ARM_VERSION"] ?? string.Empty; }
+            get { return Api.Instance.API_GetArmVersion(); }
         }
     }
 }

@@ -44,6 +44,17 @@ namespace Analog.Views
                 apiCalls.API_StartScript(viewsInspector.TCP_Address.ToString(), viewsInspector.PortNum);
                 apiCalls.API_StopTxData();
 
+                // The board reports itself: its labels are filled and the tree shows its devices.
+                string[] boardInfo = apiCalls.API_GetBoardInfo();
+                this.Invoke((MethodInvoker)(() =>
+                {
+                    for (int i = 0; i < boardInfo.Length; i++)
+                    {
+                        dgvBoardInfo[1, i].Value = boardInfo[i];
+                    }
+                    InitTreeView(1);
+                }));
+
                 #region Block to Check Subchannel Mode
                 // DDC modes 4 to 7 plot from 0 upward; all other modes plot symmetrically around
                 // zero, starting at minus half the Rx sampling rate. Example: a rate of 245.76
