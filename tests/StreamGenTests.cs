@@ -60,6 +60,14 @@ namespace Tests
         }
 
         [Fact]
+        public void AluFormsReadOperatorAndR0AsTwoTokens()
+        {
+            byte[] img = Assemble("stream 0\nand r0 r1\nor r0 r2\nxor r0 r3\nadd r0 r4\nsub r0 r5\nmul r0 r6\nneg r0\nreturn\n");
+
+            Assert.Equal(new byte[] { 0x81, 0x8A, 0x93, 0x6C, 0x75, 0x7E, 0xC7, 0xC6 }, img.Skip(0x1A0).Take(8));
+        }
+
+        [Fact]
         public void UnknownRegisterNameThrows()
         {
             Assert.ThrowsAny<Exception>(() => Assemble("stream 1\nwr spi_addr_no_such_register 1\nreturn\n"));

@@ -357,7 +357,7 @@ namespace StreamProc
                             }
 
                             /***************** Math add operations ****************************/
-                            if (string.Equals(textLineNoSpace[0], "and r0", StringComparison.OrdinalIgnoreCase))//look for r0 = and r0, register
+                            if (string.Equals(textLineNoSpace[0], "and", StringComparison.OrdinalIgnoreCase) && string.Equals(textLineNoSpace[1], "r0", StringComparison.OrdinalIgnoreCase))//look for r0 = and r0, register
                             {
                                 UInt32 testregister = 0;
                                 try
@@ -365,7 +365,7 @@ namespace StreamProc
                                     //add 8 bits instructions
                                     Streamdata[Streamdata.Count - 1].InstrM.Add(0);
                                     Streamdata[Streamdata.Count - 1].InstrM[Streamdata[Streamdata.Count - 1].InstrM.Count - 1] = 0x80;
-                                    GetRegister(textLineNoSpace[1], out testregister);
+                                    GetRegister(textLineNoSpace[2], out testregister);
                                     Streamdata[Streamdata.Count - 1].InstrM[Streamdata[Streamdata.Count - 1].InstrM.Count - 1]
                                                 |= (byte)testregister;//Register address offset in 8 bits instrM
 
@@ -373,13 +373,13 @@ namespace StreamProc
                                 }
                                 catch (Exception ex)
                                 {
-                                    Console.WriteLine("Error at line " + lnbr + ",Argument " + textLineNoSpace.Count() + ": incorrect register name " + textLineNoSpace[1] + "\n" + ex.Message);
+                                    Console.WriteLine("Error at line " + lnbr + ",Argument " + textLineNoSpace.Count() + ": incorrect register name " + textLineNoSpace[2] + "\n" + ex.Message);
                                     throw ex;
                                 }
 
 
                             }
-                            if (string.Equals(textLineNoSpace[0], "or r0", StringComparison.OrdinalIgnoreCase))//look for r0 = or r0, register
+                            if (string.Equals(textLineNoSpace[0], "or", StringComparison.OrdinalIgnoreCase) && string.Equals(textLineNoSpace[1], "r0", StringComparison.OrdinalIgnoreCase))//look for r0 = or r0, register
                             {
                                 UInt32 testregister = 0;
                                 try
@@ -387,7 +387,7 @@ namespace StreamProc
                                     //add 8 bits instructions
                                     Streamdata[Streamdata.Count - 1].InstrM.Add(0);
                                     Streamdata[Streamdata.Count - 1].InstrM[Streamdata[Streamdata.Count - 1].InstrM.Count - 1] = 0x88;
-                                    GetRegister(textLineNoSpace[1], out testregister);
+                                    GetRegister(textLineNoSpace[2], out testregister);
                                     Streamdata[Streamdata.Count - 1].InstrM[Streamdata[Streamdata.Count - 1].InstrM.Count - 1]
                                                 |= (byte)testregister;//Register address offset in 8 bits instrM
 
@@ -395,12 +395,12 @@ namespace StreamProc
                                 }
                                 catch (Exception ex)
                                 {
-                                    Console.WriteLine("Error at line " + lnbr + ",Argument " + textLineNoSpace.Count() + ": incorrect register name " + textLineNoSpace[1] + "\n" + ex.Message);
+                                    Console.WriteLine("Error at line " + lnbr + ",Argument " + textLineNoSpace.Count() + ": incorrect register name " + textLineNoSpace[2] + "\n" + ex.Message);
                                     throw ex;
                                 }
                             }
 
-                            if (string.Equals(textLineNoSpace[0], "xor r0", StringComparison.OrdinalIgnoreCase))//look for r0 = xor r0, register
+                            if (string.Equals(textLineNoSpace[0], "xor", StringComparison.OrdinalIgnoreCase) && string.Equals(textLineNoSpace[1], "r0", StringComparison.OrdinalIgnoreCase))//look for r0 = xor r0, register
                             {
                                 UInt32 testregister = 0;
                                 try
@@ -408,7 +408,7 @@ namespace StreamProc
                                     //add 8 bits instructions
                                     Streamdata[Streamdata.Count - 1].InstrM.Add(0);
                                     Streamdata[Streamdata.Count - 1].InstrM[Streamdata[Streamdata.Count - 1].InstrM.Count - 1] = 0x90;
-                                    GetRegister(textLineNoSpace[1], out testregister);
+                                    GetRegister(textLineNoSpace[2], out testregister);
                                     Streamdata[Streamdata.Count - 1].InstrM[Streamdata[Streamdata.Count - 1].InstrM.Count - 1]
                                                 |= (byte)testregister;//Register address offset in 8 bits instrM
 
@@ -416,11 +416,11 @@ namespace StreamProc
                                 }
                                 catch (Exception ex)
                                 {
-                                    Console.WriteLine("Error at line " + lnbr + ",Argument " + textLineNoSpace.Count() + ": incorrect register name " + textLineNoSpace[1] + "\n" + ex.Message);
+                                    Console.WriteLine("Error at line " + lnbr + ",Argument " + textLineNoSpace.Count() + ": incorrect register name " + textLineNoSpace[2] + "\n" + ex.Message);
                                     throw ex;
                                 }
                             }
-                            if (string.Equals(textLineNoSpace[0], "add r0", StringComparison.OrdinalIgnoreCase))//look for r0 = add r0, register
+                            if (string.Equals(textLineNoSpace[0], "add", StringComparison.OrdinalIgnoreCase) && string.Equals(textLineNoSpace[1], "r0", StringComparison.OrdinalIgnoreCase))//look for r0 = add r0, register
                             {
                                 UInt32 testregister = 0;
                                 try
@@ -428,7 +428,7 @@ namespace StreamProc
                                     //add 8 bits instructions
                                     Streamdata[Streamdata.Count - 1].InstrM.Add(0);
                                     Streamdata[Streamdata.Count - 1].InstrM[Streamdata[Streamdata.Count - 1].InstrM.Count - 1] = 0x68;
-                                    GetRegister(textLineNoSpace[1], out testregister);
+                                    GetRegister(textLineNoSpace[2], out testregister);
                                     Streamdata[Streamdata.Count - 1].InstrM[Streamdata[Streamdata.Count - 1].InstrM.Count - 1]
                                                 |= (byte)testregister;//Register address offset in 8 bits instrM
 
@@ -436,11 +436,11 @@ namespace StreamProc
                                 }
                                 catch (Exception ex)
                                 {
-                                    Console.WriteLine("Error at line " + lnbr + ",Argument " + textLineNoSpace.Count() + ": incorrect register name " + textLineNoSpace[1] + "\n" + ex.Message);
+                                    Console.WriteLine("Error at line " + lnbr + ",Argument " + textLineNoSpace.Count() + ": incorrect register name " + textLineNoSpace[2] + "\n" + ex.Message);
                                     throw ex;
                                 }
                             }
-                            if (string.Equals(textLineNoSpace[0], "sub r0", StringComparison.OrdinalIgnoreCase))//look for r0 = sub r0, register
+                            if (string.Equals(textLineNoSpace[0], "sub", StringComparison.OrdinalIgnoreCase) && string.Equals(textLineNoSpace[1], "r0", StringComparison.OrdinalIgnoreCase))//look for r0 = sub r0, register
                             {
                                 UInt32 testregister = 0;
                                 try
@@ -448,7 +448,7 @@ namespace StreamProc
                                     //add 8 bits instructions
                                     Streamdata[Streamdata.Count - 1].InstrM.Add(0);
                                     Streamdata[Streamdata.Count - 1].InstrM[Streamdata[Streamdata.Count - 1].InstrM.Count - 1] = 0x70;
-                                    GetRegister(textLineNoSpace[1], out testregister);
+                                    GetRegister(textLineNoSpace[2], out testregister);
                                     Streamdata[Streamdata.Count - 1].InstrM[Streamdata[Streamdata.Count - 1].InstrM.Count - 1]
                                                 |= (byte)testregister;//Register address offset in 8 bits instrM
 
@@ -456,12 +456,12 @@ namespace StreamProc
                                 }
                                 catch (Exception ex)
                                 {
-                                    Console.WriteLine("Error at line " + lnbr + ",Argument " + textLineNoSpace.Count() + ": incorrect register name " + textLineNoSpace[1] + "\n" + ex.Message);
+                                    Console.WriteLine("Error at line " + lnbr + ",Argument " + textLineNoSpace.Count() + ": incorrect register name " + textLineNoSpace[2] + "\n" + ex.Message);
                                     throw ex;
                                 }
                             }
 
-                            if (string.Equals(textLineNoSpace[0], "mul r0", StringComparison.OrdinalIgnoreCase))//look for r0 = mul r0, register
+                            if (string.Equals(textLineNoSpace[0], "mul", StringComparison.OrdinalIgnoreCase) && string.Equals(textLineNoSpace[1], "r0", StringComparison.OrdinalIgnoreCase))//look for r0 = mul r0, register
                             {
                                 UInt32 testregister = 0;
                                 try
@@ -469,7 +469,7 @@ namespace StreamProc
                                     //add 8 bits instructions
                                     Streamdata[Streamdata.Count - 1].InstrM.Add(0);
                                     Streamdata[Streamdata.Count - 1].InstrM[Streamdata[Streamdata.Count - 1].InstrM.Count - 1] = 0x78;
-                                    GetRegister(textLineNoSpace[1], out testregister);
+                                    GetRegister(textLineNoSpace[2], out testregister);
                                     Streamdata[Streamdata.Count - 1].InstrM[Streamdata[Streamdata.Count - 1].InstrM.Count - 1]
                                                 |= (byte)testregister;//Register address offset in 8 bits instrM
 
@@ -477,14 +477,12 @@ namespace StreamProc
                                 }
                                 catch (Exception ex)
                                 {
-                                    Console.WriteLine("Error at line " + lnbr + ",Argument " + textLineNoSpace.Count() + ": incorrect register name " + textLineNoSpace[1] + "\n" + ex.Message);
+                                    Console.WriteLine("Error at line " + lnbr + ",Argument " + textLineNoSpace.Count() + ": incorrect register name " + textLineNoSpace[2] + "\n" + ex.Message);
                                     throw ex;
                                 }
                             }
 
-                            // For the same reason, "neg r0" can never equal one token, so this
-                            // branch is never taken.
-                            if (string.Equals(textLineNoSpace[0], "neg r0", StringComparison.OrdinalIgnoreCase))
+                            if (string.Equals(textLineNoSpace[0], "neg", StringComparison.OrdinalIgnoreCase) && string.Equals(textLineNoSpace[1], "r0", StringComparison.OrdinalIgnoreCase))
                             {
                                 Streamdata[Streamdata.Count - 1].InstrM.Add(0);
                                 Streamdata[Streamdata.Count - 1].InstrM[Streamdata[Streamdata.Count - 1].InstrM.Count - 1] = 0xc7;

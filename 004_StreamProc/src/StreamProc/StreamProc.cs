@@ -16,7 +16,7 @@ namespace StreamProc
         private Button btBrowseOutputFile;
         private TextBox tbOutputFile;
         private OpenFileDialog openInputFile;
-        private OpenFileDialog openOutputFile;
+        private SaveFileDialog openOutputFile;
         private Button btGenerate;
 
         public StreamProc()
@@ -74,7 +74,7 @@ namespace StreamProc
             this.btBrowseOutputFile = new Button();
             this.tbOutputFile = new TextBox();
             this.openInputFile = new OpenFileDialog();
-            this.openOutputFile = new OpenFileDialog();
+            this.openOutputFile = new SaveFileDialog();
             this.btGenerate = new Button();
             this.SuspendLayout();
             // 
