@@ -80,16 +80,22 @@ namespace ScintillaNET
         {
             base.OnTextChanged(e);
             if (styling)
+            {
                 return;
+            }
             // Styling stays valid up to the first character that changed.
             string text = Text;
             int same = 0;
             while (same < endStyled && same < text.Length && same < lastText.Length && text[same] == lastText[same])
+            {
                 same++;
+            }
             endStyled = same;
             lastText = text;
             if (endStyled >= text.Length || StyleNeeded == null)
+            {
                 return;
+            }
             int selStart = SelectionStart, selLength = SelectionLength;
             styling = true;
             try
@@ -122,7 +128,9 @@ namespace ScintillaNET
         internal StyleCollection()
         {
             for (int i = 0; i < Count; i++)
+            {
                 styles[i] = new Style { Font = Control.DefaultFont.Name, Size = (int)Control.DefaultFont.SizeInPoints, ForeColor = Color.Black };
+            }
         }
 
         public Style this[int index]

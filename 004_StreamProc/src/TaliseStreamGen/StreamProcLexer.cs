@@ -45,19 +45,25 @@ namespace TaliseStreamGen
                 {
                     end = text.IndexOf('\n', pos);
                     if (end < 0)
+                    {
                         end = text.Length;
+                    }
                     style = StyleComment;
                 }
                 else if (IsWordChar(text[pos]))
                 {
                     while (end < text.Length && IsWordChar(text[end]))
+                    {
                         end++;
+                    }
                     style = WordStyle(text.Substring(pos, end - pos));
                 }
                 else
                 {
                     while (end < text.Length && text[end] != '#' && !IsWordChar(text[end]))
+                    {
                         end++;
+                    }
                 }
                 scintilla.SetStyling(end - pos, style);
                 pos = end;
@@ -72,11 +78,17 @@ namespace TaliseStreamGen
         private int WordStyle(string word)
         {
             if (registerPattern.IsMatch(word) || spiRegs.ContainsKey(word))
+            {
                 return StyleRegister;
+            }
             if (keywords.Contains(word))
+            {
                 return StyleKeyword;
+            }
             if (numberPattern.IsMatch(word))
+            {
                 return StyleNumber;
+            }
             return StyleIdentifier;
         }
     }

@@ -43,7 +43,9 @@ namespace TaliseStreamGen
             List<byte> body = stream.Instructions.Skip(loopStartIndex).Where(i => i.Data != null).SelectMany(i => i.Data).ToList();
             List<byte> looped = new List<byte>();
             for (int pass = 1; pass < loopCount; pass++)
+            {
                 looped.AddRange(body);
+            }
             return looped;
         }
     }

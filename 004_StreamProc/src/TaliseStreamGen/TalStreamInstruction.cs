@@ -48,11 +48,15 @@ namespace TaliseStreamGen
         {
             string[] tokens = line.Split('#')[0].Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
             if (tokens.Length == 0)
+            {
                 throw Error(line, "no instruction");
+            }
             if (tokens[0].Equals("stream", StringComparison.OrdinalIgnoreCase))
             {
                 if (tokens.Length != 2 || !byte.TryParse(tokens[1], out streamId))
+                {
                     throw Error(line, "expected STREAM and a decimal number 0-255");
+                }
                 InstructionString = "STREAM " + streamId;
                 return;
             }
@@ -105,7 +109,9 @@ namespace TaliseStreamGen
                         case "0-7":
                             byte imm = Convert.ToByte(t, 16);
                             if (imm > 7)
+                            {
                                 throw new OverflowException("must be 0-7");
+                            }
                             Opcode |= imm;
                             break;
                     }
@@ -116,7 +122,9 @@ namespace TaliseStreamGen
                 }
             }
             if (data.Count > 0)
+            {
                 Data = data.ToArray();
+            }
             InstructionString = Text(spiRegs, pattern);
         }
 
@@ -139,11 +147,15 @@ namespace TaliseStreamGen
                 }
             }
             if (pattern == null)
+            {
                 throw new FormatException("Unknown opcode 0x" + Opcode.ToString("X2") + " at image offset 0x" + instrIndex.ToString("X"));
+            }
 
             int count = pattern.Sum(t => t == "byte" ? 1 : t == "reg" || t == "word" ? 2 : 0);
             if (dataOffset + count > streamImage.Length)
+            {
                 throw new FormatException("Data of opcode 0x" + Opcode.ToString("X2") + " at image offset 0x" + instrIndex.ToString("X") + " runs past the image");
+            }
             if (count > 0)
             {
                 Data = new byte[count];
@@ -161,7 +173,9 @@ namespace TaliseStreamGen
         private static byte Register(string token)
         {
             if (token.Length == 2 && (token[0] == 'r' || token[0] == 'R') && token[1] >= '0' && token[1] <= '7')
+            {
                 return (byte)(token[1] - '0');
+            }
             throw new FormatException("expected a register r0-r7");
         }
 

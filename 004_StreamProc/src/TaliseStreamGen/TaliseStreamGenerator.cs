@@ -36,9 +36,13 @@ namespace TaliseStreamGen
             string text = streamTextFile == "" ? ReadTemplate() : File.ReadAllText(streamTextFile);
             string[] lines = text.Replace("\r\n", "\n").Split('\n');
             for (int i = 0; i < lines.Length; i++)
+            {
                 lines[i] = FillPlaceholders(lines[i], i + 1);
+            }
             if (streamTextFile == "")
+            {
                 File.WriteAllText(Path.ChangeExtension(binFile, ".txt"), string.Join(Environment.NewLine, lines));
+            }
 
             Dictionary<string, ushort> spiRegs = TaliseSpiRegs.LoadTaliseB0SpiRegisters();
             TaliseStreams = SplitStreams(lines).Select(stream => new TalStream(spiRegs, stream)).ToList();
@@ -51,7 +55,9 @@ namespace TaliseStreamGen
             byte[] image = File.ReadAllBytes(binFile);
             int slots = image.Length >= 16 ? image[8] : 0;
             if (image.Length < 16 + 8 * slots)
+            {
                 throw new FormatException(binFile + " is too short for a stream image");
+            }
             uint baseAddress = BitConverter.ToUInt32(image, 0);
             Dictionary<string, ushort> spiRegs = TaliseSpiRegs.LoadTaliseB0SpiRegisters();
 
@@ -61,7 +67,9 @@ namespace TaliseStreamGen
                 uint instrOffset = SlotWord(image, n, 0) - baseAddress;
                 uint dataOffset = SlotWord(image, n, 4) - baseAddress;
                 if (instrOffset >= image.Length || dataOffset > image.Length)
+                {
                     throw new FormatException("The slot of stream " + n + " points outside the image");
+                }
                 TalStream stream = new TalStream();
                 stream.Disassemble(spiRegs, (byte)n, image, instrOffset, dataOffset);
                 TaliseStreams.Add(stream);
@@ -96,7 +104,9 @@ namespace TaliseStreamGen
             {
                 var property = typeof(TaliseStreamSettings).GetProperty(match.Groups[1].Value);
                 if (property == null)
+                {
                     throw LineError(lineNumber, line, "no setting named " + match.Value);
+                }
                 return Convert.ToUInt32(property.GetValue(TaliseSettings)).ToString("X");
             });
             return comment < 0 ? code : code + line.Substring(comment);
@@ -114,12 +124,18 @@ namespace TaliseStreamGen
             {
                 string line = lines[i].Split('#')[0].Trim();
                 if (line.Length == 0)
+                {
                     continue;
+                }
                 bool header = line.StartsWith("stream", StringComparison.OrdinalIgnoreCase);
                 if (header && current != null)
+                {
                     throw LineError(i + 1, line, "STREAM before the RETURN of " + current[0]);
+                }
                 if (!header && current == null)
+                {
                     throw LineError(i + 1, line, "instruction outside a STREAM ... RETURN block");
+                }
                 if (header)
                 {
                     current = new List<string>();
@@ -127,10 +143,14 @@ namespace TaliseStreamGen
                 }
                 current.Add(line);
                 if (line.Split(' ', '\t')[0].Equals("return", StringComparison.OrdinalIgnoreCase))
+                {
                     current = null;
+                }
             }
             if (current != null)
+            {
                 throw new FormatException(current[0] + " has no RETURN");
+            }
             return streams;
         }
 
@@ -140,15 +160,21 @@ namespace TaliseStreamGen
             foreach (TalStream stream in streams)
             {
                 if (stream.StreamId >= NumStreams)
+                {
                     throw new FormatException("STREAM " + stream.StreamId + ": stream numbers run from 0 to " + (NumStreams - 1));
+                }
                 if (streamData.Any(s => s.StreamNb == stream.StreamId))
+                {
                     throw new FormatException("STREAM " + stream.StreamId + " appears twice");
+                }
                 streamData.Add(new Streamdat { StreamNb = stream.StreamId, StreamCount = streamData.Count, InstrM = stream.InstructionMem, DataM = stream.DataMem });
             }
             byte[] image = new byte[ImageSize];
             if (!StreamGen.StreamImageGen(streamData, BaseAddress, ImageVersionId, ref image, ImageSize, NumStreams))
+            {
                 throw new InvalidOperationException("The streams take " + streamData.Sum(s => s.InstrM.Count + s.DataM.Count)
                     + " bytes; the image has room for " + (ImageSize - 16 - 8 * NumStreams - 4));
+            }
             return image;
         }
 
