@@ -228,15 +228,20 @@ namespace Analog.Views
                     {
                         if (FreqValue < 255)
                         {
-                            // Writing the cell value and then calling RefreshEdit reloads the open
-                            // editor, so the user sees the clamped value.
+                            // The clamped value is written to the cell and, where an editor is open
+                            // (RefreshEdit returns true), to the editor, and the validation is
+                            // cancelled: the grid would commit the typed text over the cell, and a
+                            // new row keeps no value written while it is edited. The user sees the
+                            // clamped value, and the next commit takes it.
                             dataGridViewFH.Rows[e.RowIndex].Cells[e.ColumnIndex].Value = "255";
-                            dataGridViewFH.RefreshEdit();
+                            e.Cancel = dataGridViewFH.RefreshEdit();
+                            if (e.Cancel) dataGridViewFH.EditingControl.Text = "255";
                         }
                         else if (FreqValue > 6000)
                         {
                             dataGridViewFH.Rows[e.RowIndex].Cells[e.ColumnIndex].Value = "6000";
-                            dataGridViewFH.RefreshEdit();
+                            e.Cancel = dataGridViewFH.RefreshEdit();
+                            if (e.Cancel) dataGridViewFH.EditingControl.Text = "6000";
                         }
                         else
                         {
