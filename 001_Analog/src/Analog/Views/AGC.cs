@@ -143,6 +143,18 @@ namespace Analog.Views
                     object value = box != null ? (object)box.SelectedIndex : ((NumericUpDown)dict[row.Key]).Value;
                     row.Value.SetValue(agcValues, Convert.ChangeType(value, row.Value.FieldType));
                 }
+                // The write rebuilds the registers from the dBFS fields. These first follow the
+                // register rows shown; a dBFS row edited or shown without its register row is set
+                // again, so of a pair the row the user edited is written.
+                agcValues.ConvertByteToDbfs();
+                foreach (KeyValuePair<string, FieldInfo> row in FieldRows())
+                {
+                    string register = row.Key.Replace(" [dBFS]", string.Empty);
+                    if (register != row.Key && (HasChanged(row.Key) || !HasKey(register)))
+                    {
+                        row.Value.SetValue(agcValues, ((NumericUpDown)dict[row.Key]).Value);
+                    }
+                }
                 agcValues.RdWrInitStructure(true);
                 agcValues.EnableAGC(Mode != AgcMode.Manual);
                 ReadChipAndUpdateDisplay();
