@@ -915,8 +915,8 @@ namespace Analog.Views
 
         private void cBRxMgcPinCtrlEnable_CheckedChanged(object sender, EventArgs e)
         {
-            // The union of input and output pins is passed so the gain pin panel can take those
-            // pins into account.
+            // The union of input and output pins is passed; it holds the gain pins of the last
+            // check too, so their overlap with the other panels is left to checkGpio.
             rxgpiocontrol1.enableGpioRx(cBRxMgcPinCtrlEnable.Checked, ((int)(gpioCtrlClassIns.Gpio_input | gpioCtrlClassIns.Gpio_output)));
             updateViewGpio();
         }

@@ -18,7 +18,6 @@ namespace ConfigTemplate.UserControls
         private readonly ComboBox cbRx2Inc = PinList("cbRx2IncPin", 110, 104, 3);
         private readonly ComboBox cbRx2Dec = PinList("cbRx2DecPin", 290, 104, 4);
         private bool enabled;
-        private int pinsInUse;
 
         public rxgpiocontrol()
         {
@@ -60,7 +59,7 @@ namespace ConfigTemplate.UserControls
             return mask;
         }
 
-        /// <summary>True when every enabled channel has distinct pins that no other panel uses.</summary>
+        /// <summary>True when every enabled channel has distinct pins (checkGpio checks them against the other panels).</summary>
         public bool isConfOk()
         {
             int pins = 0;
@@ -80,14 +79,16 @@ namespace ConfigTemplate.UserControls
             {
                 count += p & 1;
             }
-            return count == expected && (pins & pinsInUse) == 0;
+            return count == expected;
         }
 
-        /// <summary>Turns the panel on or off; usedPins are the pins other panels use.</summary>
+        /// <summary>
+        /// Turns the panel on or off. usedPins, the pins of the last check, hold this panel's own too,
+        /// so they are not kept: checkGpio checks the overlap with the other panels.
+        /// </summary>
         public void enableGpioRx(bool enable, int usedPins)
         {
             enabled = enable;
-            pinsInUse = usedPins;
             foreach (Control c in Controls)
             {
                 c.Enabled = enable || c is Label;
