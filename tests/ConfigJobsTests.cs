@@ -164,12 +164,17 @@ namespace Tests
         public void ExportWritesTheFilterResponseOfTheObservationProfile()
         {
             ConfigPages view = Open();
-            string file = Path.Combine(folder, "response.txt");
+            string file = Path.Combine(folder, "response.txt"), other = Path.Combine(folder, "other.txt");
             ToolStripMenuItem export = (ToolStripMenuItem)Find<TabPage>(view, "ObsSum").ContextMenuStrip.Items[0];
+            // The two ORx profiles of this clock: each export writes the response of the profile selected.
+            Find<ComboBox>(view, "cbDeviceClock").SelectedItem = "245.76MHz";
             WithDialogs(export.PerformClick, file);
+            Find<ComboBox>(view, "cbObsProfileSelect").SelectedIndex = 1;
+            WithDialogs(export.PerformClick, other);
             string[] lines = File.ReadAllLines(file);
             Assert.Equal(new object[] { 16385, "Composite\tRX TIA\tDigital\tADC STF", 4 }, new object[] { lines.Length, lines[0], lines[1].Split('\t').Length });
             Assert.True(lines.Skip(1).All(l => l.Split('\t').All(v => double.TryParse(v, out double _))));
+            Assert.NotEqual(File.ReadAllText(file), File.ReadAllText(other));
         }
 
         [Fact]

@@ -149,11 +149,6 @@ namespace Analog.Views
 
             ObsSum.Text = "ObsRx Summary";
             tcConfig.Refresh();
-            bool check = false;
-            check = filter.Rx_OpenFileForData(cbObsProfileSelect.Text, ObsRxProfile, customProfile);
-            // The response curves the summary pages export, with this profile's ADC STF.
-            if (check) filter.Rx_DigitalFilters(ObsRxProfile.AdcProfileFileName, customPath);
-
         }
 
         private void cbClockFreqOut_SelectedIndexChanged(object sender, EventArgs e)
@@ -558,6 +553,10 @@ namespace Analog.Views
             // framer.
             UpdateTxJesdConfig();
             UpdateObsJesdConfig();
+            bool check = false;
+            check = filter.Rx_OpenFileForData(cbObsProfileSelect.Text, ObsRxProfile, customProfile);
+            // The response curves the summary pages export follow the profile chosen, with its ADC STF.
+            if (check) filter.Rx_DigitalFilters(ObsRxProfile.AdcProfileFileName, customPath);
 
             // A newly chosen profile may enable stitching while both ORx channels are selected, so
             // the rule is checked here too; the reset re-enters
