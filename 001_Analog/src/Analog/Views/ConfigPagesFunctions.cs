@@ -235,13 +235,19 @@ namespace Analog.Views
                             // clamped value, and the next commit takes it.
                             dataGridViewFH.Rows[e.RowIndex].Cells[e.ColumnIndex].Value = "255";
                             e.Cancel = dataGridViewFH.RefreshEdit();
-                            if (e.Cancel) dataGridViewFH.EditingControl.Text = "255";
+                            if (e.Cancel)
+                            {
+                                dataGridViewFH.EditingControl.Text = "255";
+                            }
                         }
                         else if (FreqValue > 6000)
                         {
                             dataGridViewFH.Rows[e.RowIndex].Cells[e.ColumnIndex].Value = "6000";
                             e.Cancel = dataGridViewFH.RefreshEdit();
-                            if (e.Cancel) dataGridViewFH.EditingControl.Text = "6000";
+                            if (e.Cancel)
+                            {
+                                dataGridViewFH.EditingControl.Text = "6000";
+                            }
                         }
                         else
                         {
