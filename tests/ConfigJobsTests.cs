@@ -181,7 +181,8 @@ namespace Tests
                 FirDecimation = 0, Hb1Decimation = 2, Dec5Int5 = 4, BaseBandFilter3dB_kHz = 200000 };
             DigFilter filter = new DigFilter();
             Assert.True(filter.Rx_OpenFileForData("", bypass, true) && filter.Rx_DigitalFilters("", Path.Combine(folder, "custom.txt")));
-            Assert.Equal(16384, filter.Composite.Length);
+            // The response spans the ADC rate that the bypassed FIR hands on unchanged: 245.76 MHz x 2 (RHB1) x 4 (RHB2, RHB3).
+            Assert.Equal(-983.04, Math.Round(filter.ResultSampleRate, 2));
             File.Delete(fir);
         }
     }
