@@ -158,18 +158,21 @@ namespace Tests
             ConfigPages view = Open();
             string resources = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources");
             string bundled = File.ReadAllText(Path.Combine(resources, "Profiles.txt"));
-            int rx = bundled.IndexOf("[Rx]\nProfileName=Rx 200MHz"), tx = bundled.IndexOf("\n[Tx]");
+            int rx = bundled.IndexOf("[Rx]\nProfileName=Rx 200MHz"), tx = bundled.IndexOf("\n[Tx]"), tx400 = bundled.IndexOf("\n[Tx]\nProfileName=Tx 400MHz");
+            int orx = bundled.IndexOf("\n[ObsRx]"), orx400 = bundled.IndexOf("\n[ObsRx]\nProfileName=ORx 400MHz");
             string custom = Path.Combine(folder, "custom.txt");
-            File.WriteAllText(custom, bundled.Substring(rx, tx - rx).Replace("Rx 200MHz, IQrate 245.76MHz", "My Rx") + bundled.Substring(tx));
-            foreach (string name in new[] { "DigitalFilters/RxFIR_200MHz_245p76.txt", "DigitalFilters/TxFIR_200MHz_245p76.txt", "DigitalFilters/ORxFIR_200MHz_245p76.txt",
-                "adcProfiles/ADCcodes_Rx_200MHz_245p76.txt", "adcProfiles/ADCcodes_Tx_200MHz_245p76.txt", "adcProfiles/ADCcodes_ORx_200MHz_245p76.txt" })
+            // Its Tx and ORx run at 491.52 MHz where the bundled ones of the start's clock run at 245.76 MHz.
+            File.WriteAllText(custom, bundled.Substring(rx, tx - rx).Replace("Rx 200MHz, IQrate 245.76MHz", "My Rx") + bundled.Substring(tx400, orx - tx400) + bundled.Substring(orx400));
+            foreach (string name in new[] { "DigitalFilters/RxFIR_200MHz_245p76.txt", "DigitalFilters/TxFIR_400MHz_491p52.txt", "DigitalFilters/ORxFIR_400MHz_491p52.txt",
+                "adcProfiles/ADCcodes_Rx_200MHz_245p76.txt", "adcProfiles/ADCcodes_Tx_400MHz_491p52.txt", "adcProfiles/ADCcodes_ORx_400MHz_491p52.txt" })
             {
                 File.Copy(Path.Combine(resources, name), Path.Combine(folder, Path.GetFileName(name)));
             }
 
             view.CustomProfileSelect(custom);
-            Assert.Equal(new object[] { false, 245.76, "My Rx" },
-                new object[] { Find<ComboBox>(view, "cbRxProfileSelect").Enabled, Jesd(view, 1).IqRate_MHz, Find<Label>(Jesd(view, 1), "lblProfile").Text });
+            Assert.Equal(new object[] { false, 245.76, "My Rx", 491.52, 491.52 },
+                new object[] { Find<ComboBox>(view, "cbRxProfileSelect").Enabled, Jesd(view, 1).IqRate_MHz, Find<Label>(Jesd(view, 1), "lblProfile").Text,
+                    Analog.Generic.Variables.Instance.TxSamplingRate, Analog.Generic.Variables.Instance.ObsSamplingRate });
             view.CustomProfileClear();
             Assert.Equal(new object[] { true, 122.88, "Rx 100MHz, IQrate 122.88MHz" },
                 new object[] { Find<ComboBox>(view, "cbRxProfileSelect").Enabled, Jesd(view, 1).IqRate_MHz, Find<Label>(Jesd(view, 1), "lblProfile").Text });

@@ -100,6 +100,25 @@ namespace Tests
         }
 
         [Fact]
+        public void ProgrammingClocksTheBoardWithTheClockPllOfTheCustomProfileAsItsFileReadsNow()
+        {
+            string resources = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources");
+            string custom = Path.Combine(folder, "custom.txt");
+            File.Copy(Path.Combine(resources, "Profiles.txt"), custom);
+            foreach (string file in Directory.GetFiles(Path.Combine(resources, "DigitalFilters")).Concat(Directory.GetFiles(Path.Combine(resources, "adcProfiles"))))
+            {
+                File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
+            }
+            Find<ComboBox>(view, "cbDevice").SelectedIndex = 2;
+            Find<TextBox>(view, "tbPortNumber").Text = "50740";
+            view.CustomProfileSelect(custom);
+            File.WriteAllText(custom, File.ReadAllText(custom).Replace("ClkPllFrequency_kHz=9830400", "ClkPllFrequency_kHz=8847360"));
+
+            Run(() => view.Program());
+            Assert.Equal(new object[] { "Programmed Successfully", 8847360u }, new object[] { Find<Label>(view, "lblProgress").Text, Board.ClkPllVcoFreq_kHz });
+        }
+
+        [Fact]
         public void ScriptsHoldTheRunsSequenceAndThePythonOneReprogramsTheBoardFromTheScriptView()
         {
             string python = Path.Combine(folder, "init.py"), matlab = Path.Combine(folder, "init.m"), c = Path.Combine(folder, "init.c");

@@ -82,16 +82,16 @@ namespace Analog.Views
             // keeps that order.
             taliseVariables.DeviceClock_KHz = deviceClockkHz;
 
-            // This reads whichever RxProfile or TxProfile is held when it is called. In
-            // initStructures that happens before the Load*Profile calls refresh them.
+            // The Rx or Tx profile is set up here from the current selection, as the Load*Profile
+            // calls of initStructures set it up again after this.
             if (delClock.Contains("-1"))
             {
-                clkPllVcoFreq_kHz = RxProfile.ClkPllFrequency_kHz;
+                clkPllVcoFreq_kHz = SetupRxProfile().ClkPllFrequency_kHz;
                 clkPllHsDiv = RxProfile.ClkPllHsDiv;
             }
             else
             {
-                clkPllVcoFreq_kHz = TxProfile.ClkPllFrequency_kHz;
+                clkPllVcoFreq_kHz = SetupTxProfile().ClkPllFrequency_kHz;
                 clkPllHsDiv = TxProfile.ClkPllHsDiv;
             }
 

@@ -512,7 +512,7 @@ namespace Analog.Views
             }
             else
             {
-
+                TxProfile = SetupTxProfile();
                 taliseVariables.TxSamplingRate = TxProfile.IqRate_kHz/1000.0;
             }
 
@@ -545,7 +545,7 @@ namespace Analog.Views
             }
             else
             {
-
+                ObsRxProfile = SetupObsRxProfile();
                 taliseVariables.ObsSamplingRate = ObsRxProfile.IqRate_kHz/1000.0;
             }
 

@@ -114,9 +114,10 @@ namespace Analog.Views
         /// </summary>
         private void SaveFile(string fileName)
         {
+            System.IO.StreamWriter writefile = null;
             try
             {
-                System.IO.StreamWriter writefile = new System.IO.StreamWriter(fileName);
+                writefile = new System.IO.StreamWriter(fileName);
                 foreach (System.Windows.Forms.DataGridViewRow dataRow in dgvGainTable.Rows)
                 {
                     for (int i = 0; i < dgvGainTable.Columns.Count; i++)
@@ -144,6 +145,10 @@ namespace Analog.Views
             {
                 apiCalls.API_LogGUIException(ex);
                 MessageBox.Show("Error Saving File", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+            finally
+            {
+                if (writefile != null) writefile.Close();
             }
         }
         private void WriteGainTable_Click(object sender, EventArgs e)

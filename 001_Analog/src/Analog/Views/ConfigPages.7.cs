@@ -650,7 +650,7 @@ namespace Analog.Views
             catch (Exception e)
             {
                 apiCalls.API_LogGUIException(e);
-                ConfigTemplate.Properties.Settings.Default.JesdDeframerAK = 0;
+                ConfigTemplate.Properties.Settings.Default.JesdDeframerBK = 0;
             }
             try
             {
@@ -659,7 +659,7 @@ namespace Analog.Views
             catch (Exception e)
             {
                 apiCalls.API_LogGUIException(e);
-                ConfigTemplate.Properties.Settings.Default.JesdDeframerAKOffset = 0;
+                ConfigTemplate.Properties.Settings.Default.JesdDeframerBKOffset = 0;
             }
             try
             {

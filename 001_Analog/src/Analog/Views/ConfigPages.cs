@@ -377,12 +377,11 @@ namespace Analog.Views
                     // A missing DEBUG setting reads as null, which is not "false", so the text
                     // file is kept. Replace swaps every ".bin" in the path, directory names
                     // included. File.Delete does not throw when the file is absent. Only the .bin
-                    // path is passed to programming. This cleanup also applies to a custom stream
-                    // name.
+                    // path is passed to programming. A custom stream is the user's own and is kept.
                     if (ConfigurationManager.AppSettings["DEBUG"] == "false")
                         {
                             // Debug off: cleanup generated txt stream file
-                            if (stream_file !=string.Empty) 
+                            if (stream_file !=string.Empty && customStream != true) 
                             {
                                 string clean_up_file = stream_file;
                                 clean_up_file = stream_file.Replace(".bin", ".txt");
