@@ -190,5 +190,23 @@ namespace Tests
             Assert.Equal(-983.04, Math.Round(filter.ResultSampleRate, 2));
             File.Delete(fir);
         }
+
+        [Fact]
+        public void ResponseOfAProfileWithoutTxFirKeepsTheInputRateOnEachRun()
+        {
+            string fir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            File.WriteAllText(fir, "TXFIR_GAIN=0dB\nTXFIR\n32768\nTXFIR_END\n");
+            TaliseProfileData bypass = new TaliseProfileData { IqRate_kHz = 245760, RfBw_Hz = 200000000, FirFilterFileName = Path.GetFileName(fir),
+                FirDecimation = 0, Hb1Decimation = 2, Hb2Interpolation = 2, Hb3Interpolation = 2, Dec5Int5 = 1, BaseBandFilter3dB_kHz = 200000, TxDacFilter3dB_kHz = 400000 };
+            DigFilter filter = new DigFilter();
+            Assert.True(filter.Tx_OpenFileForData("", bypass, true) && filter.Tx_DigitalFilters());
+            // The DAC rate is the input rate the bypassed FIR hands on unchanged: 245.76 MHz x 2 (HB1) x 2 (HB2) x 2 (HB3).
+            Assert.Equal(-983.04, Math.Round(filter.ResultSampleRate, 2));
+            double[] first = filter.Composite;
+            // A second run starts again from the unit impulse and gives the same response.
+            Assert.True(filter.Tx_OpenFileForData("", bypass, true) && filter.Tx_DigitalFilters());
+            Assert.Equal(first, filter.Composite);
+            File.Delete(fir);
+        }
     }
 }

@@ -1278,10 +1278,10 @@ namespace DigitalFilter
             }
             else
             {
-                dacDataRate = txfirInputRate * TXFIR_INTERPOLATION;
-                // txfirStageOutput and the later stage fields can end up sharing one list with
-                // txfirInput. A Clear or the in-place scaling below then acts on all of them.
-                txfirStageOutput = txfirInput;
+                dacDataRate = txfirInputRate;
+                // A copy, so that the Clear of the stage fields on the next run and the in-place
+                // scaling below leave the unit impulse in txfirInput as it is.
+                txfirStageOutput = new List<double>(txfirInput);
             }
 
             if (INT5 == 1)
