@@ -208,5 +208,26 @@ namespace Tests
             Assert.Equal(first, filter.Composite);
             File.Delete(fir);
         }
+
+        [Fact]
+        public void ResponseOfAShippedRxProfileIsTheSameUnderACommaDecimalCulture()
+        {
+            TaliseProfileData profile = new TaliseProfileData { PrimarySigBw_Hz = 100000000, FirFilterFileName = "RxFIR_100MHz_122p88.txt" };
+            DigFilter filter = new DigFilter();
+            Assert.True(filter.Rx_OpenFileForData("", profile, false) && filter.Rx_DigitalFilters("ADCcodes_Rx_100MHz_122p88.txt", string.Empty));
+            double[] invariant = filter.Composite;
+            System.Globalization.CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                filter = new DigFilter();
+                Assert.True(filter.Rx_OpenFileForData("", profile, false) && filter.Rx_DigitalFilters("ADCcodes_Rx_100MHz_122p88.txt", string.Empty));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+            Assert.Equal(invariant, filter.Composite);
+        }
     }
 }

@@ -331,7 +331,7 @@ namespace DigitalFilter
                     if (!customProfile)
                     {
 
-                        rxfirOutputRate         = Double.Parse(rxFilterDefinesDictionary["RX_OUTPUTRATE"]);
+                        rxfirOutputRate         = Double.Parse(rxFilterDefinesDictionary["RX_OUTPUTRATE"], System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
                         RXFIR_GAIN              = rxFilterDefinesDictionary["RXFIR_GAIN"];
                         // Values such as "2x" are split at 'x', so only the leading number is
                         // parsed.
@@ -339,7 +339,7 @@ namespace DigitalFilter
                         RHB1                    = byte.Parse(rxFilterDefinesDictionary["RHB1_DECIMATION"].Split('x')[0]);
                         DEC5                    = byte.Parse(rxFilterDefinesDictionary["DEC5_DECIMATION"].Split('x')[0]);
                         enableHb2Wide           = int.Parse(rxFilterDefinesDictionary["ENABLE_HB2_WIDE"].Split('x')[0]);
-                        RXTIA_3dBCORNER         = double.Parse(rxFilterDefinesDictionary["RXTIA_3dBCORNER"].Split('x')[0]);
+                        RXTIA_3dBCORNER         = double.Parse(rxFilterDefinesDictionary["RXTIA_3dBCORNER"].Split('x')[0], System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
                     }
                     else
                     {
@@ -1051,7 +1051,7 @@ namespace DigitalFilter
                         // Each line must be tab-separated with the magnitude in the second column.
                         // More than 16384 lines overflow Getadc.
                         getadcValues = line.Split('\t');
-                        Getadc[i] = Double.Parse(getadcValues[1]);
+                        Getadc[i] = Double.Parse(getadcValues[1], System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
                         i++;
                     }
                 }
