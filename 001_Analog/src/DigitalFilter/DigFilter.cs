@@ -352,8 +352,7 @@ namespace DigitalFilter
                         enableHb2Wide = 0;
                         else
                         enableHb2Wide = 1;
-                        // Integer division truncates to whole MHz, e.g. 20500 kHz gives 20.
-                        RXTIA_3dBCORNER = (int)profile.BaseBandFilter3dB_kHz/1000;
+                        RXTIA_3dBCORNER = profile.BaseBandFilter3dB_kHz/1000d;
                     }
 
                     //ddcMode: 1 indicates directCf2Cic2; 2 indicates directCf2; 3 indicates direct IF; 4 indicates indirect;
