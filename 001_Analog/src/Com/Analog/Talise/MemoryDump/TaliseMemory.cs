@@ -56,8 +56,9 @@ namespace Com.Analog.Talise.MemoryDump
                 {
                     api.API_DumpMemory(folder);
                 }
-                catch
+                catch (Exception ex)
                 {
+                    MessageBox.Show(ex.Message, @"Memory Dump", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
 
                 string extension = Path.GetExtension(saveFileDialog.FileName);
@@ -94,8 +95,9 @@ namespace Com.Analog.Talise.MemoryDump
                         }
                     }
                 }
-                catch
+                catch (Exception ex)
                 {
+                    MessageBox.Show(ex.Message, @"Memory Dump", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
 
                 try
@@ -133,8 +135,9 @@ namespace Com.Analog.Talise.MemoryDump
                         }
                     }
                 }
-                catch
+                catch (Exception ex)
                 {
+                    MessageBox.Show(ex.Message, @"Memory Dump", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
 
                 statusForm.Close();
