@@ -331,7 +331,7 @@ namespace DigitalFilter
                     if (!customProfile)
                     {
 
-                        rxfirOutputRate         = Double.Parse(rxFilterDefinesDictionary["RX_OUTPUTRATE"]);
+                        rxfirOutputRate         = Double.Parse(rxFilterDefinesDictionary["RX_OUTPUTRATE"], System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
                         RXFIR_GAIN              = rxFilterDefinesDictionary["RXFIR_GAIN"];
                         // Values such as "2x" are split at 'x', so only the leading number is
                         // parsed.
@@ -339,7 +339,7 @@ namespace DigitalFilter
                         RHB1                    = byte.Parse(rxFilterDefinesDictionary["RHB1_DECIMATION"].Split('x')[0]);
                         DEC5                    = byte.Parse(rxFilterDefinesDictionary["DEC5_DECIMATION"].Split('x')[0]);
                         enableHb2Wide           = int.Parse(rxFilterDefinesDictionary["ENABLE_HB2_WIDE"].Split('x')[0]);
-                        RXTIA_3dBCORNER         = double.Parse(rxFilterDefinesDictionary["RXTIA_3dBCORNER"].Split('x')[0]);
+                        RXTIA_3dBCORNER         = double.Parse(rxFilterDefinesDictionary["RXTIA_3dBCORNER"].Split('x')[0], System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
                     }
                     else
                     {
@@ -352,8 +352,7 @@ namespace DigitalFilter
                         enableHb2Wide = 0;
                         else
                         enableHb2Wide = 1;
-                        // Integer division truncates to whole MHz, e.g. 20500 kHz gives 20.
-                        RXTIA_3dBCORNER = (int)profile.BaseBandFilter3dB_kHz/1000;
+                        RXTIA_3dBCORNER = profile.BaseBandFilter3dB_kHz/1000d;
                     }
 
                     //ddcMode: 1 indicates directCf2Cic2; 2 indicates directCf2; 3 indicates direct IF; 4 indicates indirect;
@@ -1051,7 +1050,7 @@ namespace DigitalFilter
                         // Each line must be tab-separated with the magnitude in the second column.
                         // More than 16384 lines overflow Getadc.
                         getadcValues = line.Split('\t');
-                        Getadc[i] = Double.Parse(getadcValues[1]);
+                        Getadc[i] = Double.Parse(getadcValues[1], System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
                         i++;
                     }
                 }
@@ -1278,10 +1277,10 @@ namespace DigitalFilter
             }
             else
             {
-                dacDataRate = txfirInputRate * TXFIR_INTERPOLATION;
-                // txfirStageOutput and the later stage fields can end up sharing one list with
-                // txfirInput. A Clear or the in-place scaling below then acts on all of them.
-                txfirStageOutput = txfirInput;
+                dacDataRate = txfirInputRate;
+                // A copy, so that the Clear of the stage fields on the next run and the in-place
+                // scaling below leave the unit impulse in txfirInput as it is.
+                txfirStageOutput = new List<double>(txfirInput);
             }
 
             if (INT5 == 1)
