@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Data;
+using System.Drawing;
 using System.Windows.Forms;
 using com.analog.trx;
 using Xunit;
@@ -50,6 +51,21 @@ namespace Tests
 
             Assert.Equal(new[] { "Mode", "Label" }, changed);
             Assert.Equal("C", dv.GetDictViewValue("Mode"));
+        }
+
+        [Fact]
+        public void LoadingATableWithNoRowsClearsTheRowsAndKeepsTheLayout()
+        {
+            DictionaryViewer dv = Load();
+            DataTable empty = new DataTable();
+            foreach (string c in new[] { "Name", "Type", "Value", "Min", "Max", "Dec", "Color", "Enabled" })
+                empty.Columns.Add(c);
+            dv.LoadDataTable(empty, "Name", "Type", "Value", "Min", "Max", "Dec", "Color", "Enabled");
+            Control outer = dv.Controls[0];
+            dv.Size = new Size(300, 200);
+
+            Assert.Empty(outer.Controls[0].Controls);
+            Assert.Equal(new Size(291, 191), outer.Size);
         }
     }
 }

@@ -56,12 +56,10 @@ namespace com.analog.trx
             this.SuspendLayout();
             int i = -1;
 
-            // With an empty dictionary nothing is cleared or rebuilt, so the previous rows stay on
-            // screen.
+            // The previous rows are cleared even when the dictionary is empty.
+            iPanel.Controls.Clear();
             if (this._dictionaryToDisplay.Count > 0)
             {
-                iPanel.Controls.Clear();
-
                 // The enumeration order fixes each row's index. That index is later used to look
                 // up keys by position and to lay out rows by name.
                 foreach (KeyValuePair<string, Control> keyValue in this._dictionaryToDisplay)
@@ -116,11 +114,11 @@ namespace com.analog.trx
                     }
                     this.iPanel.Controls.Add(tbx);
                 }
-                this.ResumeLayout();
-                // Called after ResumeLayout because the resize routine suspends and resumes layout
-                // itself.
-                DictView_Resize(null, null);
             }
+            this.ResumeLayout();
+            // Called after ResumeLayout because the resize routine suspends and resumes layout
+            // itself.
+            DictView_Resize(null, null);
         }
 
         public IEnumerator GetEnumerator()
