@@ -54,6 +54,24 @@ namespace Tests
         }
 
         [Fact]
+        public void LoadingMoreRowsRaisesValueChangedOnceForEachChange()
+        {
+            DictionaryViewer dv = Load();
+            List<string> changed = new List<string>();
+            dv.ValueChanged += changed.Add;
+            DataTable more = new DataTable();
+            more.Columns.Add("Name");
+            more.Columns.Add("Type");
+            more.Rows.Add("Note", "TextBox");
+            dv.LoadDataTable(more, 0, 1);
+
+            ((ComboBox)dv.GetDictViewCtrl("Mode")).SelectedIndex = 2;
+            dv.GetDictViewCtrl("Label").Text = "bye";
+
+            Assert.Equal(new[] { "Mode", "Label" }, changed);
+        }
+
+        [Fact]
         public void LoadingATableWithNoRowsClearsTheRowsAndKeepsTheLayout()
         {
             DictionaryViewer dv = Load();

@@ -99,15 +99,20 @@ namespace com.analog.trx
                             ComboBox cmb = (ComboBox)ctrl;
                             cmb.Name = CTRL_NAME_PREFIX + i;
                             // Combo boxes report a change through SelectedIndexChanged rather than
-                            // TextChanged.
+                            // TextChanged. Here and below, a control kept from an earlier build
+                            // already has the handlers, so each is removed before it is added.
+                            cmb.SelectedIndexChanged -= new System.EventHandler(ctrl_TextChanged);
                             cmb.SelectedIndexChanged += new System.EventHandler(ctrl_TextChanged);
+                            cmb.Click -= new System.EventHandler(this.ctrl_Click);
                             cmb.Click += new System.EventHandler(this.ctrl_Click);
                             this.iPanel.Controls.Add(ctrl);
                         }
                         else
                         {
                             ctrl.Name = CTRL_NAME_PREFIX + i;
+                            ctrl.TextChanged -= new System.EventHandler(ctrl_TextChanged);
                             ctrl.TextChanged += new System.EventHandler(ctrl_TextChanged);
+                            ctrl.Click -= new System.EventHandler(this.ctrl_Click);
                             ctrl.Click += new System.EventHandler(this.ctrl_Click);
                             this.iPanel.Controls.Add(ctrl);
                         }
