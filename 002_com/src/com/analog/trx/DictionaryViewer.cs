@@ -56,7 +56,10 @@ namespace com.analog.trx
             this.SuspendLayout();
             int i = -1;
 
-            // The previous rows are cleared even when the dictionary is empty.
+            // The previous rows are cleared even when the dictionary is empty. Their captions and
+            // panels, and the controls no longer in the dictionary, are disposed once the new rows
+            // are built (a kept check box has moved to its new panel by then).
+            List<Control> removed = iPanel.Controls.Cast<Control>().Where(c => !this._dictionaryToDisplay.ContainsValue(c)).ToList();
             iPanel.Controls.Clear();
             if (this._dictionaryToDisplay.Count > 0)
             {
@@ -120,6 +123,7 @@ namespace com.analog.trx
                     this.iPanel.Controls.Add(tbx);
                 }
             }
+            removed.ForEach(c => c.Dispose());
             this.ResumeLayout();
             // Called after ResumeLayout because the resize routine suspends and resumes layout
             // itself.
