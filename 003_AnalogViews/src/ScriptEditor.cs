@@ -113,15 +113,15 @@ namespace Analog.Views
 
                  string m_portnum = "55555";
 
-                 // Without a "Config" view, $IP_ADDRESS$ and $PORT_NUM$ stay unsubstituted and the
-                 // default address and port are never written into the template.
+                 // Without a "Config" view, the default address and port are written into the
+                 // template.
                  if (ConfigView != null)
                  {
                      m_ipaddress = ConfigView.TCP_Address;
                      m_portnum = ConfigView.PortNum.ToString();
-                     Ts.SubstituteSymbol("$IP_ADDRESS$", m_ipaddress);
-                     Ts.SubstituteSymbol("$PORT_NUM$", m_portnum);
                  }
+                 Ts.SubstituteSymbol("$IP_ADDRESS$", m_ipaddress);
+                 Ts.SubstituteSymbol("$PORT_NUM$", m_portnum);
                  // This substitution runs last, and only its returned text becomes the new script
                  // contents.
                  string PythonStmt = Ts.SubstituteSymbol("$ADICMDSERVERPATH$", AdiCmdServerPath);
