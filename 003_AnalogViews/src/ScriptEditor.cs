@@ -132,6 +132,7 @@ namespace Analog.Views
             {
                 apiCalls.API_LogGUIException(e);
                 TaliseVariables.IronPython = false;
+                return false;
             }
             return true;
 
