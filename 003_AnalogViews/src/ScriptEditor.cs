@@ -224,10 +224,11 @@ namespace Analog.Views
         { }
 
         /// <summary>
-        /// Each call adds another subscription, so the handler runs once per call made.
+        /// A subscription from an earlier call is replaced, so the handler runs once; Dispose removes it.
         /// </summary>
         public void AddEvent()
         {
+            m_option.StatusUpdated -= new EventHandler(AddEventToUdatPythonPath_StatusUpdated);
             m_option.StatusUpdated += new EventHandler(AddEventToUdatPythonPath_StatusUpdated);
         }
 
@@ -241,6 +242,7 @@ namespace Analog.Views
 
         protected override void Dispose(bool disposing)
         {
+            m_option.StatusUpdated -= new EventHandler(AddEventToUdatPythonPath_StatusUpdated);
             if (disposing && components != null)
             {
                 components.Dispose();
