@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Data;
+using System.Drawing;
 using System.Windows.Forms;
 using com.analog.trx;
 using Xunit;
@@ -50,6 +51,39 @@ namespace Tests
 
             Assert.Equal(new[] { "Mode", "Label" }, changed);
             Assert.Equal("C", dv.GetDictViewValue("Mode"));
+        }
+
+        [Fact]
+        public void LoadingMoreRowsRaisesValueChangedOnceForEachChange()
+        {
+            DictionaryViewer dv = Load();
+            List<string> changed = new List<string>();
+            dv.ValueChanged += changed.Add;
+            DataTable more = new DataTable();
+            more.Columns.Add("Name");
+            more.Columns.Add("Type");
+            more.Rows.Add("Note", "TextBox");
+            dv.LoadDataTable(more, 0, 1);
+
+            ((ComboBox)dv.GetDictViewCtrl("Mode")).SelectedIndex = 2;
+            dv.GetDictViewCtrl("Label").Text = "bye";
+
+            Assert.Equal(new[] { "Mode", "Label" }, changed);
+        }
+
+        [Fact]
+        public void LoadingATableWithNoRowsClearsTheRowsAndKeepsTheLayout()
+        {
+            DictionaryViewer dv = Load();
+            DataTable empty = new DataTable();
+            foreach (string c in new[] { "Name", "Type", "Value", "Min", "Max", "Dec", "Color", "Enabled" })
+                empty.Columns.Add(c);
+            dv.LoadDataTable(empty, "Name", "Type", "Value", "Min", "Max", "Dec", "Color", "Enabled");
+            Control outer = dv.Controls[0];
+            dv.Size = new Size(300, 200);
+
+            Assert.Empty(outer.Controls[0].Controls);
+            Assert.Equal(new Size(291, 191), outer.Size);
         }
     }
 }

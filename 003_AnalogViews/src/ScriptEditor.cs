@@ -113,15 +113,15 @@ namespace Analog.Views
 
                  string m_portnum = "55555";
 
-                 // Without a "Config" view, $IP_ADDRESS$ and $PORT_NUM$ stay unsubstituted and the
-                 // default address and port are never written into the template.
+                 // Without a "Config" view, the default address and port are written into the
+                 // template.
                  if (ConfigView != null)
                  {
                      m_ipaddress = ConfigView.TCP_Address;
                      m_portnum = ConfigView.PortNum.ToString();
-                     Ts.SubstituteSymbol("$IP_ADDRESS$", m_ipaddress);
-                     Ts.SubstituteSymbol("$PORT_NUM$", m_portnum);
                  }
+                 Ts.SubstituteSymbol("$IP_ADDRESS$", m_ipaddress);
+                 Ts.SubstituteSymbol("$PORT_NUM$", m_portnum);
                  // This substitution runs last, and only its returned text becomes the new script
                  // contents.
                  string PythonStmt = Ts.SubstituteSymbol("$ADICMDSERVERPATH$", AdiCmdServerPath);
@@ -132,6 +132,7 @@ namespace Analog.Views
             {
                 apiCalls.API_LogGUIException(e);
                 TaliseVariables.IronPython = false;
+                return false;
             }
             return true;
 
@@ -223,10 +224,11 @@ namespace Analog.Views
         { }
 
         /// <summary>
-        /// Each call adds another subscription, so the handler runs once per call made.
+        /// A subscription from an earlier call is replaced, so the handler runs once; Dispose removes it.
         /// </summary>
         public void AddEvent()
         {
+            m_option.StatusUpdated -= new EventHandler(AddEventToUdatPythonPath_StatusUpdated);
             m_option.StatusUpdated += new EventHandler(AddEventToUdatPythonPath_StatusUpdated);
         }
 
@@ -240,6 +242,7 @@ namespace Analog.Views
 
         protected override void Dispose(bool disposing)
         {
+            m_option.StatusUpdated -= new EventHandler(AddEventToUdatPythonPath_StatusUpdated);
             if (disposing && components != null)
             {
                 components.Dispose();

@@ -56,12 +56,13 @@ namespace com.analog.trx
             this.SuspendLayout();
             int i = -1;
 
-            // With an empty dictionary nothing is cleared or rebuilt, so the previous rows stay on
-            // screen.
+            // The previous rows are cleared even when the dictionary is empty. Their captions and
+            // panels, and the controls no longer in the dictionary, are disposed once the new rows
+            // are built (a kept check box has moved to its new panel by then).
+            List<Control> removed = iPanel.Controls.Cast<Control>().Where(c => !this._dictionaryToDisplay.ContainsValue(c)).ToList();
+            iPanel.Controls.Clear();
             if (this._dictionaryToDisplay.Count > 0)
             {
-                iPanel.Controls.Clear();
-
                 // The enumeration order fixes each row's index. That index is later used to look
                 // up keys by position and to lay out rows by name.
                 foreach (KeyValuePair<string, Control> keyValue in this._dictionaryToDisplay)
@@ -101,26 +102,32 @@ namespace com.analog.trx
                             ComboBox cmb = (ComboBox)ctrl;
                             cmb.Name = CTRL_NAME_PREFIX + i;
                             // Combo boxes report a change through SelectedIndexChanged rather than
-                            // TextChanged.
+                            // TextChanged. Here and below, a control kept from an earlier build
+                            // already has the handlers, so each is removed before it is added.
+                            cmb.SelectedIndexChanged -= new System.EventHandler(ctrl_TextChanged);
                             cmb.SelectedIndexChanged += new System.EventHandler(ctrl_TextChanged);
+                            cmb.Click -= new System.EventHandler(this.ctrl_Click);
                             cmb.Click += new System.EventHandler(this.ctrl_Click);
                             this.iPanel.Controls.Add(ctrl);
                         }
                         else
                         {
                             ctrl.Name = CTRL_NAME_PREFIX + i;
+                            ctrl.TextChanged -= new System.EventHandler(ctrl_TextChanged);
                             ctrl.TextChanged += new System.EventHandler(ctrl_TextChanged);
+                            ctrl.Click -= new System.EventHandler(this.ctrl_Click);
                             ctrl.Click += new System.EventHandler(this.ctrl_Click);
                             this.iPanel.Controls.Add(ctrl);
                         }
                     }
                     this.iPanel.Controls.Add(tbx);
                 }
-                this.ResumeLayout();
-                // Called after ResumeLayout because the resize routine suspends and resumes layout
-                // itself.
-                DictView_Resize(null, null);
             }
+            removed.ForEach(c => c.Dispose());
+            this.ResumeLayout();
+            // Called after ResumeLayout because the resize routine suspends and resumes layout
+            // itself.
+            DictView_Resize(null, null);
         }
 
         public IEnumerator GetEnumerator()
