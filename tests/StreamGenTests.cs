@@ -68,9 +68,49 @@ namespace Tests
         }
 
         [Fact]
-        public void UnknownRegisterNameThrows()
+        public void LdTakesItsOwnOpcodeBesideWrd()
         {
-            Assert.ThrowsAny<Exception>(() => Assemble("stream 1\nwr spi_addr_no_such_register 1\nreturn\n"));
+            // LD is 0x50+N, as TaliseStreamGenerator assembles and disassembles it; WRD is 0x40+N.
+            byte[] img = Assemble("stream 0\nwrd r2 7\nld r2 1234\nreturn\n");
+
+            Assert.Equal(new byte[] { 0x42, 0x52, 0xC6, 0, 0x07, 0x34, 0x12, 0 }, img.Skip(0x1A0).Take(8));
+        }
+
+        [Fact]
+        public void BlankAndCommentOnlyLinesInAStreamAreSkipped()
+        {
+            byte[] img = Assemble("stream 0\n   \nwrd r1 7\n\t \n  # only a comment\nreturn\n");
+
+            Assert.Equal(new byte[] { 0x41, 0xC6, 0, 0, 0x07, 0, 0, 0 }, img.Skip(0x1A0).Take(8));
+        }
+
+        [Fact]
+        public void InputOpenForReadingOnlyAssembles()
+        {
+            // The script is held open as a read-only file is: for reading, shared for reading only.
+            string src = Path.GetTempFileName(), bin = Path.GetTempFileName();
+            try
+            {
+                File.WriteAllText(src, "stream 0\nwrd r1 7\nreturn\n");
+                using (new FileStream(src, FileMode.Open, FileAccess.Read, FileShare.Read))
+                {
+                    new StreamGen().GenerateStream(src, bin);
+                }
+                Assert.Equal(0x41, File.ReadAllBytes(bin)[0x1A0]);
+            }
+            finally
+            {
+                File.Delete(src);
+                File.Delete(bin);
+            }
+        }
+
+        [Theory]
+        [InlineData("wr spi_addr_no_such_register 1")]
+        [InlineData("wrt spi_addr_chip_type 1")]
+        public void BadLineThrows(string line)
+        {
+            Assert.ThrowsAny<Exception>(() => Assemble("stream 1\n" + line + "\nreturn\n"));
         }
     }
 }

@@ -24,8 +24,8 @@ namespace StreamProc
             try
             {
                 // This opens and closes the file only to turn a missing or locked file into a
-                // logged error before reading starts.
-                FileStream inFilestream = new FileStream(inputFilename, FileMode.Open);
+                // logged error before reading starts. Read access is enough, so a read-only file opens.
+                FileStream inFilestream = new FileStream(inputFilename, FileMode.Open, FileAccess.Read);
                 inFilestream.Close();
             }
             catch (Exception ex)
@@ -37,7 +37,7 @@ namespace StreamProc
             using (StreamReader sr = new StreamReader(inputFilename))
             {
                 byte StreamReception = 0;
-                byte lnbr = 0;
+                int lnbr = 0;
                 string line;
                 List<string> textLineNoSpace = new List<string>();
                 List<string> lineArray;
@@ -46,22 +46,18 @@ namespace StreamProc
 
                 while ((line = sr.ReadLine()) != null)
                 {
-                    // lnbr is a byte, so the line number shown in error messages wraps to 0 after
-                    // 255 lines.
-                    lnbr = (byte)(lnbr + 1);
+                    lnbr = lnbr + 1;
                     // Everything after the first '#' is treated as a comment and dropped. A line
-                    // holding only a comment then becomes empty and is skipped.
+                    // holding only a comment or whitespace then is skipped.
                     line = line.Split(new char[] { '#' })[0];
 
-                    if (!String.IsNullOrEmpty(line))
+                    if (!String.IsNullOrWhiteSpace(line))
                     {
                         line = line.ToLower();
                         lineArray = new List<string>(line.Split(new char[] { ' ', '\t' }));
                         textLineNoSpace.Clear();
 
                         // Tokens are added to textLineNoSpace, which is cleared before each line.
-                        // A line of only whitespace leaves it empty, and indexing token 0 then
-                        // throws.
                         ProcessTextLine(lineArray, textLineNoSpace);
                         //check for new stream label
                         if (line.ToLower().StartsWith("stream") && StreamReception == 0)
@@ -146,8 +142,7 @@ namespace StreamProc
                                 Streamdata[Streamdata.Count - 1].InstrM[Streamdata[Streamdata.Count - 1].InstrM.Count - 1] = 0x40;
                                 GetRegister(textLineNoSpace[1], out MaskInHex);
                                 // The low 3 bits of the opcode select r0 to r7. A name GetRegister
-                                // does not recognise yields 0 and silently encodes r0 instead of
-                                // failing.
+                                // does not recognise throws.
                                 Streamdata[Streamdata.Count - 1].InstrM[Streamdata[Streamdata.Count - 1].InstrM.Count - 1]
                                           |= (byte)MaskInHex;//Register address offset in 8 bits instrM
 
@@ -505,6 +500,10 @@ namespace StreamProc
                                         Streamdata[Streamdata.Count - 1].InstrM[Streamdata[Streamdata.Count - 1].InstrM.Count - 1]
                                                     |= (byte)testregister;//Register address offset in 8 bits instrM
                                     }
+                                    else
+                                    {
+                                        throw new FormatException("expected r0 = rX");
+                                    }
                                     continue;
                                 }
                                 catch (Exception ex)
@@ -522,8 +521,7 @@ namespace StreamProc
                             {
                                 try
                                 {
-                                    // If the pattern is not "rX = r0", nothing is emitted and the
-                                    // line is silently skipped by the continue below.
+                                    // A line not of the pattern "rX = r0" is an error.
                                     if (string.Equals(textLineNoSpace[1], "=", StringComparison.OrdinalIgnoreCase) && string.Equals(textLineNoSpace[2], "r0", StringComparison.OrdinalIgnoreCase))
                                     {
                                         UInt32 testregister = 0;
@@ -533,6 +531,10 @@ namespace StreamProc
                                         GetRegister(textLineNoSpace[0], out testregister);
                                         Streamdata[Streamdata.Count - 1].InstrM[Streamdata[Streamdata.Count - 1].InstrM.Count - 1]
                                                     |= (byte)testregister;//Register address offset in 8 bits instrM
+                                    }
+                                    else
+                                    {
+                                        throw new FormatException("expected rX = r0");
                                     }
                                     continue;
                                 }
@@ -545,8 +547,7 @@ namespace StreamProc
                             }
                             if (string.Equals(textLineNoSpace[0], "shift", StringComparison.OrdinalIgnoreCase))
                             {
-                                // If token 1 is not r0, no opcode is appended, but a data byte is
-                                // still appended below.
+                                // Only r0 can be shifted; any other register is an error.
                                 try
                                 {
                                     if (string.Equals(textLineNoSpace[1], "r0", StringComparison.OrdinalIgnoreCase))
@@ -554,6 +555,10 @@ namespace StreamProc
                                         //first 8 bits instructions
                                         Streamdata[Streamdata.Count - 1].InstrM.Add(0);
                                         Streamdata[Streamdata.Count - 1].InstrM[Streamdata[Streamdata.Count - 1].InstrM.Count - 1] = 0xc8;
+                                    }
+                                    else
+                                    {
+                                        throw new FormatException("shift takes r0");
                                     }
                                 }
                                 catch (Exception ex)
@@ -583,7 +588,7 @@ namespace StreamProc
                                 try
                                 {
                                     Streamdata[Streamdata.Count - 1].InstrM.Add(0);
-                                    Streamdata[Streamdata.Count - 1].InstrM[Streamdata[Streamdata.Count - 1].InstrM.Count - 1] = 0x40;
+                                    Streamdata[Streamdata.Count - 1].InstrM[Streamdata[Streamdata.Count - 1].InstrM.Count - 1] = 0x50;
                                     GetRegister(textLineNoSpace[1], out RegisterHex);
                                     Streamdata[Streamdata.Count - 1].InstrM[Streamdata[Streamdata.Count - 1].InstrM.Count - 1]
                                               |= (byte)RegisterHex;
@@ -1091,10 +1096,9 @@ namespace StreamProc
                                 }
                             }
 
-                            // Any token that matched nothing ends the whole process with exit code
-                            // -1. No exception is thrown here, unlike the other errors.
+                            // Any token that matched nothing is an error, thrown as the other errors are.
                             Console.WriteLine("Error at line " + lnbr + ",Argument " + textLineNoSpace.Count() + ": incorrect instruction name " + textLineNoSpace[0]);
-                            Environment.Exit(-1);
+                            throw new FormatException("Error at line " + lnbr + ": incorrect instruction name " + textLineNoSpace[0]);
                         }
                         NoCommentInputArray.Add(line);
                     }
@@ -1109,7 +1113,7 @@ namespace StreamProc
                 //create stream image
                 BinImage = new byte[ImgSize];
                 // The file is written only if the streams fit. When they do not, nothing is
-                // written and no error is raised to the caller.
+                // written and the error is thrown to the caller.
                 if (StreamImageGen(Streamdata, BaseAddress, BinImageVersionID, ref BinImage, ImgSize, NumStreams) == true)
                 {
 
@@ -1136,6 +1140,10 @@ namespace StreamProc
                     }
 
                 }
+                else
+                {
+                    throw new InvalidOperationException("The streams do not fit in the " + ImgSize + "-byte image");
+                }
             }
         }
 
@@ -1147,8 +1155,8 @@ namespace StreamProc
         /// <returns></returns>
         private bool GetRegister(string registerString, out UInt32 registerHex)
         {
-            // Only r0 to r7 are recognised, matched case-insensitively. Any other name returns
-            // false with registerHex 0. Callers ignore the return value.
+            // Only r0 to r7 are recognised, matched case-insensitively. Any other name throws, as
+            // callers take registerHex as it is.
             registerHex = 0;
             try
             {
@@ -1211,7 +1219,7 @@ namespace StreamProc
             {
                 return false;
             }
-            return false;
+            throw new ArgumentException("unknown register " + registerString);
         }
 
         /// <summary>

@@ -7,9 +7,8 @@ namespace TaliseStreamGen
 {
     /// <summary>
     /// One stream instruction: a text line, its opcode byte and its operand bytes (data memory).
-    /// The encoding is StreamProc.StreamGen's, with these choices where StreamGen gives none:
-    /// LD takes 0x50+N (StreamGen gives it WRD's 0x40+N, so the two could not be told apart), the ALU
-    /// forms are written "AND R0 Rn", and NEG/SHIFT take R0 as their first operand.
+    /// The encoding is StreamProc.StreamGen's: LD takes 0x50+N, apart from WRD's 0x40+N, the ALU forms
+    /// are written "AND R0 Rn", and NEG/SHIFT take R0 as their first operand.
     /// Immediates are hex (an optional 0x prefix is accepted); register names are looked up in the
     /// table passed in, case-sensitively, and a bare hex number is taken as an address.
     /// </summary>
