@@ -2,14 +2,25 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using StreamProc;
 using TaliseStreamGen;
 using Xunit;
 
 namespace Tests
 {
+    [Collection("WinForms")]
     public class TaliseStreamGenTests : IDisposable
     {
+        // Answers the editor's modal windows as the configuration view's tests do.
+        private sealed class Dialogs : ConfigViewTest
+        {
+            internal static List<string> Answer(Action action, params string[] fileNames)
+            {
+                return WithDialogs(action, fileNames);
+            }
+        }
+
         private readonly List<string> files = new List<string>();
 
         public void Dispose()
@@ -102,6 +113,19 @@ namespace Tests
             Assert.Contains("wait 999", otherDelay[1]);
             Assert.Equal(3, new[] { defaults[0], otherRxM[0], otherDelay[0] }.Distinct().Count());
             Assert.Equal(3, new[] { defaults[1], otherRxM[1], otherDelay[1] }.Distinct().Count());
+        }
+
+        [Fact]
+        public void EditorSaveAsToAReadOnlyFolderShowsTheError()
+        {
+            ProgramLayout.Ensure();
+            using (Notepad notepad = new Notepad())
+            {
+                ToolStripMenuItem file = (ToolStripMenuItem)notepad.Controls.OfType<MenuStrip>().First().Items[0];
+                ToolStripItem saveAs = file.DropDownItems.Cast<ToolStripItem>().First(i => i.Text == "Save As");
+
+                Assert.Equal(new[] { "Error" }, Dialogs.Answer(saveAs.PerformClick, "/proc/stream.txt"));
+            }
         }
 
         [Theory]

@@ -186,9 +186,7 @@ namespace TaliseStreamGen
             }
             catch (Exception ex)
             {
-                // Only the message survives this rethrow, because the exception type and stack
-                // trace are dropped.
-                throw new Exception(ex.Message.ToString());
+                MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK);
             }
         }
 
@@ -209,7 +207,7 @@ namespace TaliseStreamGen
                 }
                 catch (Exception ex)
                 {
-                    throw new Exception(ex.Message.ToString());
+                    MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK);
                 }
             }
         }
@@ -288,7 +286,7 @@ namespace TaliseStreamGen
                     // The streams produced by DisassembleStreams are read back from TaliseStreams
                     // and written out as text.
                     talStreamGen.GenerateStreamTextFile(talStreamGen.TaliseStreams, strFile);
-                    // If LoadScript fails, its rethrown message is shown by the catch below.
+                    // If LoadScript fails, it shows the message itself.
                     LoadScript(strFile);
                 }                
             }
@@ -374,7 +372,6 @@ namespace TaliseStreamGen
             this.disassemblebinFileToolStripMenuItem});
             this.buildMenuItem.Font = new Font("Microsoft Sans Serif", 15F, FontStyle.Regular, GraphicsUnit.Pixel);
             this.buildMenuItem.Name = "buildMenuItem";
-            this.buildMenuItem.ShortcutKeys = Keys.F5;
             this.buildMenuItem.ShowShortcutKeys = false;
             this.buildMenuItem.Size = new Size(52, 22);
             this.buildMenuItem.Text = "Build";
@@ -382,6 +379,7 @@ namespace TaliseStreamGen
             // runMenuItem
             // 
             this.runMenuItem.Name = "runMenuItem";
+            this.runMenuItem.ShortcutKeys = Keys.F5;
             this.runMenuItem.ShowShortcutKeys = false;
             this.runMenuItem.Size = new Size(208, 22);
             this.runMenuItem.Text = "Generate .bin File";
