@@ -80,7 +80,7 @@ namespace Tests
         /// Runs an action that opens modal windows and answers them as a user would: a file dialog
         /// gets the next file name, a message box is closed. Returns the message boxes' captions.
         /// </summary>
-        protected static List<string> WithDialogs(Action action, params string[] fileNames)
+        internal static List<string> WithDialogs(Action action, params string[] fileNames)
         {
             List<string> captions = new List<string>();
             Queue<string> names = new Queue<string>(fileNames);

@@ -12,15 +12,6 @@ namespace Tests
     [Collection("WinForms")]
     public class TaliseStreamGenTests : IDisposable
     {
-        // Answers the editor's modal windows as the configuration view's tests do.
-        private sealed class Dialogs : ConfigViewTest
-        {
-            internal static List<string> Answer(Action action, params string[] fileNames)
-            {
-                return WithDialogs(action, fileNames);
-            }
-        }
-
         private readonly List<string> files = new List<string>();
 
         public void Dispose()
@@ -124,7 +115,7 @@ namespace Tests
                 ToolStripMenuItem file = (ToolStripMenuItem)notepad.Controls.OfType<MenuStrip>().First().Items[0];
                 ToolStripItem saveAs = file.DropDownItems.Cast<ToolStripItem>().First(i => i.Text == "Save As");
 
-                Assert.Equal(new[] { "Error" }, Dialogs.Answer(saveAs.PerformClick, "/proc/stream.txt"));
+                Assert.Equal(new[] { "Error" }, ConfigViewTest.WithDialogs(saveAs.PerformClick, "/proc/stream.txt"));
             }
         }
 
