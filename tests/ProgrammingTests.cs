@@ -153,7 +153,7 @@ namespace Tests
             File.Move(firmware, firmware + ".hidden");
             try
             {
-                Assert.Equal(new[] { "Error" }, Run(view.SavePythonScript, python));
+                Assert.Equal(new[] { "Error", "Error" }, Run(view.SavePythonScript, python));
             }
             finally
             {

@@ -781,11 +781,14 @@ namespace Analog.Views
             IViewsInterface viewsInspector = ViewsMEFHandler.Instance.GetViewFromConfigViews("Iron Python Script");
             viewsInspector.LockDisplay(true);
         
-            // On failure nothing below this runs: the Tx, ObsRx, Rx and switching views are left
-            // as they were, no script or InitC file is written, the sync boxes keep their previous
-            // state and settings are not saved.
+            // On failure the error is shown and nothing below this runs: the Tx, ObsRx, Rx and
+            // switching views are left as they were, no script or InitC file is written, the sync
+            // boxes keep their previous state and settings are not saved.
             if (errorProgramming == 1)
+            {
+                MessageBox.Show("Error Programming Device. Please ensure device is powered up correctly and configuration settings are correct", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
+            }
         
         	#region Lock Controls in Tx and OrxRx Windows 
         	// SelectedIndex 1 unlocks the Transmit Data and ObsRx Data views, 0 the Receive Data
@@ -897,11 +900,6 @@ namespace Analog.Views
             else
             {
                 cbDeframerSync.Checked = false;
-            }
-
-            if (errorProgramming == 1)
-            {
-                MessageBox.Show("Error Programming Device. Please ensure device is powered up correctly and configuration settings are correct", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
 
             //Update ACG Controls

@@ -710,8 +710,8 @@ namespace Analog.Views
         /// <summary>
         /// Returns the custom stream name when customStream is set. Otherwise it generates a stream
         /// with Rx on the given framer and ORx fixed to the other framer at M 2, S 1. A framer name
-        /// other than "Framer A" or "Framer B" returns an empty string. Errors are logged and shown
-        /// but not thrown, so the caller gets whatever file holds at that point.
+        /// other than "Framer A" or "Framer B" returns an empty string. Errors are logged, shown
+        /// and rethrown, so programming stops there.
         /// </summary>
         private string AutoGenerateRxStreamFile(string Framer)
         {
@@ -757,6 +757,7 @@ namespace Analog.Views
             {
                 apiCalls.API_LogGUIException(err);
                 MessageBox.Show(err.Message.ToString());
+                throw;
             }
 
             return file;
@@ -808,6 +809,7 @@ namespace Analog.Views
             {
                 apiCalls.API_LogGUIException(err);
                 MessageBox.Show(err.Message.ToString());
+                throw;
             }
 
             return file;
@@ -879,6 +881,7 @@ namespace Analog.Views
             {
                 apiCalls.API_LogGUIException(err);
                 MessageBox.Show(err.Message.ToString());
+                throw;
             }
 
             return file;
