@@ -67,8 +67,8 @@ namespace StreamProc
                                 Streamdata.Add(new Streamdat());
                                 // The stream number is parsed as decimal and must be 0-255.
                                 // StreamImageGen later uses it as an index into a table sized for
-                                // NumStreams. A missing number throws ArgumentOutOfRange, which is
-                                // rethrown.
+                                // NumStreams and refuses a number past it. A missing number throws
+                                // ArgumentOutOfRange, which is rethrown.
                                 Streamdata[Streamdata.Count - 1].StreamNb = Convert.ToByte(textLineNoSpace[1]);
                                 // StreamCount is the stream's position in the list. Image
                                 // placement follows list order, not StreamNb.
@@ -1341,8 +1341,12 @@ namespace StreamProc
                 // at streamsBase. The even slot of entry StreamNb gets that stream's first
                 // instruction address. For example, with streams of 8 and 12 instruction bytes and
                 // 50 streams, streamsBase is 0x20000210 + 400 = 0x200003A0. The first stream then
-                // starts there and the second at 0x200003A8. A StreamNb of 50 or more indexes past
-                // the 100-entry array and throws.
+                // starts there and the second at 0x200003A8. A StreamNb of 50 or more has no entry
+                // and is refused.
+                if (streamData[i].StreamNb >= NumberOfStreams)
+                {
+                    throw new FormatException("STREAM " + streamData[i].StreamNb + ": stream numbers run from 0 to " + (NumberOfStreams - 1));
+                }
                 streamHeaderLocationArray[streamData[i].StreamNb * 2] = streamsBase + totalInstructionSize;
                 totalInstructionSize += instructionOffsetCalc;
             }
