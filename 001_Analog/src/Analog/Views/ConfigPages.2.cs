@@ -86,12 +86,14 @@ namespace Analog.Views
             // calls of initStructures set it up again after this.
             if (delClock.Contains("-1"))
             {
-                clkPllVcoFreq_kHz = SetupRxProfile().ClkPllFrequency_kHz;
+                RxProfile = SetupRxProfile();
+                clkPllVcoFreq_kHz = RxProfile.ClkPllFrequency_kHz;
                 clkPllHsDiv = RxProfile.ClkPllHsDiv;
             }
             else
             {
-                clkPllVcoFreq_kHz = SetupTxProfile().ClkPllFrequency_kHz;
+                TxProfile = SetupTxProfile();
+                clkPllVcoFreq_kHz = TxProfile.ClkPllFrequency_kHz;
                 clkPllHsDiv = TxProfile.ClkPllHsDiv;
             }
 
