@@ -159,10 +159,6 @@ namespace TaliseStreamGen
             List<Streamdat> streamData = new List<Streamdat>();
             foreach (TalStream stream in streams)
             {
-                if (stream.StreamId >= NumStreams)
-                {
-                    throw new FormatException("STREAM " + stream.StreamId + ": stream numbers run from 0 to " + (NumStreams - 1));
-                }
                 if (streamData.Any(s => s.StreamNb == stream.StreamId))
                 {
                     throw new FormatException("STREAM " + stream.StreamId + " appears twice");
