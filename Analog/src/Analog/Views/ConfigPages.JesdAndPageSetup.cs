@@ -557,11 +557,10 @@ namespace Analog.Views
                     no_duplicates[i] += ("MHz");
                 }
 
-                List<string> nodups = no_duplicates;
                 // This sort compares strings, not numbers, so "1000MHz" comes before "245.76MHz".
                 // Entries "245.76 122.88" and "245.76" produce ["122.88MHz", "245.76MHz"].
                 List<string> ordernodups =
-                    nodups.OrderBy(v => v).ToList();
+                    no_duplicates.OrderBy(v => v).ToList();
 
                 //select the device clocks rate to use
                 cbDeviceClock.DataSource = ordernodups;
@@ -809,7 +808,6 @@ namespace Analog.Views
         /// </param>
         private void InitTreeView(byte state)
         {
-            string text;
             int tempSelected = 0;
 
             // BeginUpdate is paired with the EndUpdate calls in the branches below.
@@ -817,13 +815,11 @@ namespace Analog.Views
 
             #region Add Devices
 
-            text = "DaughterCard";
-
             //clear out the tree nodes 
             TVDevices.Nodes.Clear();
 
             //Add all main device configs
-            TVDevices.Nodes.Add(text);
+            TVDevices.Nodes.Add("DaughterCard");
 
             TVDevices.Select();
 
@@ -879,18 +875,16 @@ namespace Analog.Views
                     // the device.
                     if (taliseVariables.BoardType.Contains("CE"))
                     {
-                        string button = "AD9528";
                         //Add all device configurations
-                        TVDevices.Nodes[0].Nodes.Add(button);
+                        TVDevices.Nodes[0].Nodes.Add("AD9528");
                     }
 
                 }
                 else
                 {
                     // With no PCB name, the fixed ADRV9009 label is shown as the device node.
-                    string text2 = GuiVersions.TDD_ADRV9009;
                     //Add all device configurations
-                    TVDevices.Nodes[0].Nodes.Add(text2);
+                    TVDevices.Nodes[0].Nodes.Add(GuiVersions.TDD_ADRV9009);
 
                     if (tcConfig.TabPages.Contains(Clock))
                     {
