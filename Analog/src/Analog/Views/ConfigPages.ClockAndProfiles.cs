@@ -105,13 +105,13 @@ namespace Analog.Views
             string path = System.AppDomain.CurrentDomain.BaseDirectory;
             string delRxProfileName = string.Empty;
             
-            RxDdcResponse delRxDdcMode = new RxDdcResponse();
+            RxDdcResponse delRxDdcResponse = new RxDdcResponse();
 
 
             try
             {
                 this.Invoke((MethodInvoker)(delegate { delRxProfileName = cbRxProfileSelect.Text; }));
-                this.Invoke((MethodInvoker)(delegate {  delRxDdcMode = rxDdcResponse1; }));
+                this.Invoke((MethodInvoker)(delegate {  delRxDdcResponse = rxDdcResponse1; }));
 
             }
             catch (Exception err)
@@ -137,17 +137,17 @@ namespace Analog.Views
             // Update RxDDC MODE
             if (RxProfile.DdcMode != 0)
             {
-                delRxDdcMode.rxOutputRate_kHz = RxProfile.IqRate_kHz;
+                delRxDdcResponse.rxOutputRate_kHz = RxProfile.IqRate_kHz;
                 // Converts Hz to kHz with integer division, so 20000000 Hz gives 20000 and any
                 // remainder below 1 kHz is dropped.
-                delRxDdcMode.rxRfBw_kHz = RxProfile.PrimarySigBw_Hz / 1000;
-                delRxDdcMode.rxDdcMode = (Talise.RxDdcMode)RxProfile.DdcMode;
+                delRxDdcResponse.rxRfBw_kHz = RxProfile.PrimarySigBw_Hz / 1000;
+                delRxDdcResponse.rxDdcMode = (Talise.RxDdcMode)RxProfile.DdcMode;
                 enableNco = true;
                 // The graph is only switched on here. If configctrl is disabled, enableGraph keeps
                 // its previous value.
                 if (configctrl.Enabled)
                 {
-                    delRxDdcMode.enableGraph = true;
+                    delRxDdcResponse.enableGraph = true;
                 } 
 
             }
@@ -155,9 +155,9 @@ namespace Analog.Views
             {
                 // With the DDC off, the output rate and bandwidth are cleared and the graph and
                 // NCO are disabled.
-                delRxDdcMode.enableGraph = false;
-                delRxDdcMode.rxOutputRate_kHz = 0;
-                delRxDdcMode.rxRfBw_kHz = 0;
+                delRxDdcResponse.enableGraph = false;
+                delRxDdcResponse.rxOutputRate_kHz = 0;
+                delRxDdcResponse.rxRfBw_kHz = 0;
                 enableNco = false;
             }
 

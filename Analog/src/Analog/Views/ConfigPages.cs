@@ -383,9 +383,7 @@ namespace Analog.Views
                             // Debug off: cleanup generated txt stream file
                             if (stream_file !=string.Empty && customStream != true) 
                             {
-                                string clean_up_file = stream_file;
-                                clean_up_file = stream_file.Replace(".bin", ".txt");
-                                File.Delete(clean_up_file);
+                                File.Delete(stream_file.Replace(".bin", ".txt"));
                             }
                         }
 
@@ -830,18 +828,18 @@ namespace Analog.Views
                     if (rxFramer == "Framer A")
                     {
                         //Rx = Framer A 
-                        TaliseStreamSettings.Framer orxFramerA = TaliseStreamSettings.Framer.FramerA;
+                        TaliseStreamSettings.Framer orxFramerSelect = TaliseStreamSettings.Framer.FramerA;
                         if (orxFramer == "Framer A")
                         {
-                            orxFramerA = TaliseStreamSettings.Framer.FramerA;
+                            orxFramerSelect = TaliseStreamSettings.Framer.FramerA;
                         }
                         else if (orxFramer == "Framer B")
                         {
-                            orxFramerA = TaliseStreamSettings.Framer.FramerB;
+                            orxFramerSelect = TaliseStreamSettings.Framer.FramerB;
                         }
                         file = streamSetupHelper(ref streamGen,
                             TaliseStreamSettings.Framer.FramerA,
-                            orxFramerA,
+                            orxFramerSelect,
                             ucJesdConfig1.MValue,
                             ucJesdConfig1.SValue,
                             ucJesdConfig2.MValue,
@@ -852,18 +850,18 @@ namespace Analog.Views
                     else if (rxFramer == "Framer B")
                     {
                         //Rx = Framer B 
-                        TaliseStreamSettings.Framer orxFramerA = TaliseStreamSettings.Framer.FramerA;
+                        TaliseStreamSettings.Framer orxFramerSelect = TaliseStreamSettings.Framer.FramerA;
                         if (orxFramer == "Framer A")
                         {
-                            orxFramerA = TaliseStreamSettings.Framer.FramerA;
+                            orxFramerSelect = TaliseStreamSettings.Framer.FramerA;
                         }
                         else if (orxFramer == "Framer B")
                         {
-                            orxFramerA = TaliseStreamSettings.Framer.FramerB;
+                            orxFramerSelect = TaliseStreamSettings.Framer.FramerB;
                         }
                         file = streamSetupHelper(ref streamGen,
                             TaliseStreamSettings.Framer.FramerB,
-                            orxFramerA,
+                            orxFramerSelect,
                             ucJesdConfig1.MValue,
                             ucJesdConfig1.SValue,
                             ucJesdConfig2.MValue,
