@@ -164,7 +164,7 @@ namespace Analog.Views
             addr = Convert.ToUInt16(nudReadAddress.Value);
 
             byte rdValue = apiCalls.API_SpiRead(addr, true);
-            nudReadValue.Value = (decimal)rdValue; //update numericupdown
+            nudReadValue.Value = rdValue; //update numericupdown
         }
 
         private void btnWriteSpi_Click(object sender, EventArgs e)
@@ -188,7 +188,7 @@ namespace Analog.Views
                 uint rdValue = apiCalls.API_FpgaRead(addr);
                 // Setting Value beyond the control's Minimum or Maximum throws
                 // ArgumentOutOfRangeException, which the catch logs.
-                nudFpgaReadValue.Value = (decimal)rdValue;  //update numericUpdown
+                nudFpgaReadValue.Value = rdValue;  //update numericUpdown
             }
             catch (Exception error)
             {
@@ -229,8 +229,7 @@ namespace Analog.Views
             if (!customProfile)
             {
 
-                    // The second argument selects the profile kind: 0 Rx, 1 Tx, 2 ObsRx.
-                    taliseProfile.PopulateProfileMembers((string)cbRxProfileSelect.SelectedItem, 0);
+                    taliseProfile.PopulateProfileMembers((string)cbRxProfileSelect.SelectedItem, (byte)ProfileLUT.Profile.DIRECTION.RX);
                     taliseVariables.RxSamplingRate = taliseProfile.RxProfile[0].IQDataRate;
             }
             else
@@ -507,7 +506,7 @@ namespace Analog.Views
         {
             if (!customProfile)
             {
-                taliseProfile.PopulateProfileMembers((string)cbTxProfileSelect.SelectedItem, 1);
+                taliseProfile.PopulateProfileMembers((string)cbTxProfileSelect.SelectedItem, (byte)ProfileLUT.Profile.DIRECTION.TX);
                 taliseVariables.TxSamplingRate = taliseProfile.TxProfile[0].IQDataRate;
             }
             else
@@ -540,7 +539,7 @@ namespace Analog.Views
         {
             if (!customProfile)
             {
-                taliseProfile.PopulateProfileMembers((string)cbObsProfileSelect.SelectedItem, 2);
+                taliseProfile.PopulateProfileMembers((string)cbObsProfileSelect.SelectedItem, (byte)ProfileLUT.Profile.DIRECTION.OBS);
                 taliseVariables.ObsSamplingRate = taliseProfile.ObsRxProfile[0].IQDataRate;
             }
             else

@@ -775,7 +775,7 @@ namespace Analog.Views
                     {
                         AdiCmdServerClient.RxGainCtrlPin ctrlPin = new AdiCmdServerClient.RxGainCtrlPin();
                         AdiCmdServerClient.RxGainCtrlPin readBackPin = new AdiCmdServerClient.RxGainCtrlPin();
-                        ctrlPin.Enable = (byte)1;
+                        ctrlPin.Enable = 1;
                         ctrlPin.IncStep = rxgpiocontrol1.getIncStep();
                         ctrlPin.DecStep = rxgpiocontrol1.getDecStep();
                         ctrlPin.RxGainIncPin = rxgpiocontrol1.getRx1IncPin();
@@ -789,7 +789,7 @@ namespace Analog.Views
                         // pin control is switched off.
                         AdiCmdServerClient.RxGainCtrlPin ctrlPin = new AdiCmdServerClient.RxGainCtrlPin();
                         /*Make the structure default to zeros for clearing the GPIO*/
-                        ctrlPin.Enable = (byte)0;
+                        ctrlPin.Enable = 0;
                         A.Instance.API_SetRxGainCtrlPin(TaliseDevice.RxChannel.RX1, ctrlPin);
 
                     }
@@ -797,7 +797,7 @@ namespace Analog.Views
                     {
                         AdiCmdServerClient.RxGainCtrlPin ctrlPin = new AdiCmdServerClient.RxGainCtrlPin();
                         AdiCmdServerClient.RxGainCtrlPin readBackPin = new AdiCmdServerClient.RxGainCtrlPin();
-                        ctrlPin.Enable = (byte)1;
+                        ctrlPin.Enable = 1;
                         ctrlPin.IncStep = rxgpiocontrol1.getIncStep();
                         ctrlPin.DecStep = rxgpiocontrol1.getDecStep();
                         ctrlPin.RxGainIncPin = rxgpiocontrol1.getRx2IncPin();
@@ -809,7 +809,7 @@ namespace Analog.Views
                     {
                         AdiCmdServerClient.RxGainCtrlPin ctrlPin = new AdiCmdServerClient.RxGainCtrlPin();
                         /*Make the structure default to zeros for clearing the GPIO*/
-                        ctrlPin.Enable = (byte)0;
+                        ctrlPin.Enable = 0;
                         A.Instance.API_SetRxGainCtrlPin(TaliseDevice.RxChannel.RX2, ctrlPin);
 
                     }
@@ -820,7 +820,7 @@ namespace Analog.Views
                     // struct.
                     AdiCmdServerClient.RxGainCtrlPin ctrlPin = new AdiCmdServerClient.RxGainCtrlPin();
                     /*Make the structure default to zeros for clearing the GPIO*/
-                    ctrlPin.Enable = (byte)0;
+                    ctrlPin.Enable = 0;
                     A.Instance.API_SetRxGainCtrlPin(TaliseDevice.RxChannel.RX1, ctrlPin);
                     A.Instance.API_SetRxGainCtrlPin(TaliseDevice.RxChannel.RX2, ctrlPin);
                 }
