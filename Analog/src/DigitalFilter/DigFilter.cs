@@ -534,7 +534,7 @@ namespace DigitalFilter
                     {
                         // Taps are parsed as Int32, so a tap with a decimal point throws and the
                         // method returns false.
-                        TXFIR_ARRAY.Add((int)Int32.Parse(lineList[i]));
+                        TXFIR_ARRAY.Add(Int32.Parse(lineList[i]));
                         i++;
                     }
                 }
@@ -739,11 +739,7 @@ namespace DigitalFilter
 
         private bool Rx_CalcRHB1Coeff()
         {
-            bool returnBool = true;
-
-            returnBool = GetFilterCoefficients("RX_RHB1Filter.txt", rxhalfBand1);
-
-            return returnBool;
+            return GetFilterCoefficients("RX_RHB1Filter.txt", rxhalfBand1);
         }
 
         private bool Rx_CalcRHB2Coeff()
@@ -763,11 +759,7 @@ namespace DigitalFilter
 
         private bool Rx_CalcRHB3Coeff()
         {
-            bool returnBool = true;
-
-            returnBool = GetFilterCoefficients("RX_RHB3Filter.txt", rxhalfBand3);
-
-            return returnBool;
+            return GetFilterCoefficients("RX_RHB3Filter.txt", rxhalfBand3);
         }
 
         /// <summary>
@@ -1130,7 +1122,7 @@ namespace DigitalFilter
             int i = 0;
             // Number of bins inside the passband, e.g. 9 MHz / 0.015 MHz = 600 bins. If this
             // rounds to 0, Max on the empty array throws InvalidOperationException.
-            pbInd = Math.Round((double)(ProfilePassband / deltaF), 0);
+            pbInd = Math.Round(ProfilePassband / deltaF, 0);
             double[] temp = new double[(int)pbInd];
 
             for (i = 0; i < temp.Length; i++)
