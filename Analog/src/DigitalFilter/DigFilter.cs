@@ -986,7 +986,7 @@ namespace DigitalFilter
 
             string currentPath = AppDomain.CurrentDomain.BaseDirectory;
 
-            double[] Getadc = new double[numberpts];
+            double[] stfMagnitude = new double[numberpts];
 
             string sdrValue = adcDataRate.ToString("0.00");
 
@@ -1040,9 +1040,9 @@ namespace DigitalFilter
                     while ((line = file.ReadLine()) != null)
                     {
                         // Each line must be tab-separated with the magnitude in the second column.
-                        // More than 16384 lines overflow Getadc.
+                        // More than 16384 lines overflow stfMagnitude.
                         getadcValues = line.Split('\t');
-                        Getadc[i] = Double.Parse(getadcValues[1], System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
+                        stfMagnitude[i] = Double.Parse(getadcValues[1], System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
                         i++;
                     }
                 }
@@ -1052,8 +1052,8 @@ namespace DigitalFilter
                 {
                     // A zero sample reuses the previous bin's dB value, so the log is never taken
                     // of zero.
-                    if (Getadc[i] != 0)
-                        GetADC[i] = 20 * Math.Log10(Getadc[i]);
+                    if (stfMagnitude[i] != 0)
+                        GetADC[i] = 20 * Math.Log10(stfMagnitude[i]);
                     else
                         GetADC[i] = GetADC[i - 1];
 
