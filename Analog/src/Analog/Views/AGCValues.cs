@@ -455,8 +455,7 @@ namespace Analog.Views
             // is returned through fieldInfo so the caller can later set the same field. An unknown
             // or non-public name yields null, and GetValue then throws a NullReferenceException.
             fieldInfo = typeof(AGCValues).GetField(fieldName);
-            object fieldValue = fieldInfo.GetValue(this);
-            return fieldValue;
+            return fieldInfo.GetValue(this);
         }
 
         //RX

@@ -64,8 +64,7 @@ namespace Analog.Views
         static public DataTable GetValues()
         {
             string selectQuery = "select CtrlValue,DllAccess from AGC";
-            DataTable data = getData(selectQuery);
-            return data;
+            return getData(selectQuery);
         }
 
         static public string GetImage(string rowName)
