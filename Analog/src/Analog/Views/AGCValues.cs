@@ -459,13 +459,13 @@ namespace Analog.Views
         }
 
         //RX
-        private decimal APD_ByteToDBFS(byte apdHighThresh_byte)
+        private decimal APD_ByteToDBFS(byte apdValue_byte)
         {
             ///Rx HPF2
             ///                    [(byte+1)*16]
             ///Control in DBFS =  --------------
             ///                        [850]
-            double byteToDBFs = (apdHighThresh_byte + 1d) * 16d / 850d;
+            double byteToDBFs = (apdValue_byte + 1d) * 16d / 850d;
             // For example, byte 0 gives 16/850 = 0.0188, about -34.5 dBFS. Byte 52 gives 848/850,
             // about -0.02 dBFS, and byte 255 gives 4096/850, about +13.7 dBFS. The double becomes
             // a decimal by way of a string, and ToString and Parse both use the current culture.
@@ -492,13 +492,13 @@ namespace Analog.Views
             return byte.Parse(byteVal.ToString());
         }
 
-        private decimal HB2_ByteToDBFS(byte hb2Value_mv)
+        private decimal HB2_ByteToDBFS(byte hb2Value_byte)
         {
             // Treats the byte as a fraction of 256 and converts it to dBFS with
             // 20*log10(byte/256). For example, 128 gives 20*log10(0.5) = -6.02 and 255 gives about
             // -0.034. A byte of 0 gives negative infinity, and decimal.Parse rejects its text with
             // a FormatException that reaches the caller.
-            return decimal.Parse(((Math.Log10(hb2Value_mv / 256d)) * 20).ToString());
+            return decimal.Parse(((Math.Log10(hb2Value_byte / 256d)) * 20).ToString());
 
         }
         private byte HB2_DBFSToByte(decimal hb2Value_dbfs)
