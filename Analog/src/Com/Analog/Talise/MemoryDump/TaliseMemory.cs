@@ -34,11 +34,8 @@ namespace Com.Analog.Talise.MemoryDump
             SaveFileDialog saveFileDialog = new SaveFileDialog();
             saveFileDialog.Filter = @"Memory Dump |*.bin";
             saveFileDialog.Title = @"Save Memory To File";
-            var copyFileDialogResult = saveFileDialog.ShowDialog();
-            if (copyFileDialogResult == DialogResult.OK)
+            if (saveFileDialog.ShowDialog() == DialogResult.OK)
             {
-                var folder = saveFileDialog.FileName;
-                
                 statusForm = new UpdateStatus1();
                 statusForm.label1.Text = @"Writing Data From Memory into file. This may take a few minutes" + "\n";
                 statusForm.button1.Visible = false;
@@ -54,7 +51,7 @@ namespace Com.Analog.Talise.MemoryDump
                 statusForm.Update();
                 try
                 {
-                    api.API_DumpMemory(folder);
+                    api.API_DumpMemory(saveFileDialog.FileName);
                 }
                 catch (Exception ex)
                 {
