@@ -133,7 +133,7 @@ namespace Analog.Views
                         framer1.ObsRxSyncbSelect = 0;
                         framer1.Scramble = Convert.ToByte(ucJesdConfig1.cbSelectedFrameScram.Checked);
                         framer1.F = ucJesdConfig1.FValue;
-                        framer1.LmcfOffset = ucJesdConfig1.LmfcOffsetValue;
+                        framer1.LmfcOffset = ucJesdConfig1.LmfcOffsetValue;
                         framer1.Np = ucJesdConfig1.NpValue;
                         framer1.S = ucJesdConfig1.SValue;
 
@@ -148,7 +148,7 @@ namespace Analog.Views
                         framer1.ObsRxSyncbSelect = 1;
                         framer1.Scramble = Convert.ToByte(ucJesdConfig2.cbSelectedFrameScram.Checked);
                         framer1.F = ucJesdConfig2.FValue;
-                        framer1.LmcfOffset = ucJesdConfig2.LmfcOffsetValue;
+                        framer1.LmfcOffset = ucJesdConfig2.LmfcOffsetValue;
                         framer1.Np = ucJesdConfig2.NpValue;
                         framer1.S = ucJesdConfig2.SValue;
 
@@ -196,7 +196,7 @@ namespace Analog.Views
                         framer1.Np, framer1.Scramble,
                         framer1.ExternalSysref, framer1.SerializerLanesEnabled,
                         framer1.SerializerLaneCrossbar,
-                        framer1.LmcfOffset,
+                        framer1.LmfcOffset,
                         framer1.NewSysrefOnRelink,
                         framer1.ObsRxSyncbSelect,
                         framer1.OverSample,
@@ -241,7 +241,7 @@ namespace Analog.Views
                         orxFramer1.ObsRxSyncbSelect = 0;
                         orxFramer1.Scramble = Convert.ToByte(ucJesdConfig1.cbSelectedFrameScram.Checked);
                         orxFramer1.F = ucJesdConfig1.FValue;
-                        orxFramer1.LmcfOffset = ucJesdConfig1.LmfcOffsetValue;
+                        orxFramer1.LmfcOffset = ucJesdConfig1.LmfcOffsetValue;
                         orxFramer1.Np = ucJesdConfig1.NpValue;
                         orxFramer1.S = ucJesdConfig1.SValue;
 
@@ -271,7 +271,7 @@ namespace Analog.Views
                         orxFramer1.ObsRxSyncbSelect = 1;
                         orxFramer1.Scramble = Convert.ToByte(ucJesdConfig2.cbSelectedFrameScram.Checked);
                         orxFramer1.F = ucJesdConfig2.FValue;
-                        orxFramer1.LmcfOffset = ucJesdConfig2.LmfcOffsetValue;
+                        orxFramer1.LmfcOffset = ucJesdConfig2.LmfcOffsetValue;
                         orxFramer1.Np = ucJesdConfig2.NpValue;
                         orxFramer1.S = ucJesdConfig2.SValue;
 
@@ -308,7 +308,7 @@ namespace Analog.Views
                         orxFramer1.Np, orxFramer1.Scramble,
                         orxFramer1.ExternalSysref, orxFramer1.SerializerLanesEnabled,
                         orxFramer1.SerializerLaneCrossbar,
-                        orxFramer1.LmcfOffset,
+                        orxFramer1.LmfcOffset,
                         orxFramer1.NewSysrefOnRelink,
                         orxFramer1.ObsRxSyncbSelect,
                         orxFramer1.OverSample,
@@ -388,7 +388,7 @@ namespace Analog.Views
                     deframer.SyncbSelect = 0;
                     deframer.Np = ucJesdConfig3.NpValue;
                     deframer.S = ucJesdConfig3.SValue;
-                    deframer.LmcfOffset = ucJesdConfig3.LmfcOffsetValue;                    
+                    deframer.LmfcOffset = ucJesdConfig3.LmfcOffsetValue;                    
                 }
                 else if (delDeframer.Equals("Deframer B"))
                 {
@@ -401,7 +401,7 @@ namespace Analog.Views
                     deframer.SyncbSelect = 1;
                     deframer.Np = ucJesdConfig4.NpValue;
                     deframer.S = ucJesdConfig4.SValue;
-                    deframer.LmcfOffset = ucJesdConfig4.LmfcOffsetValue;
+                    deframer.LmfcOffset = ucJesdConfig4.LmfcOffsetValue;
                 }
 
                 // deviceSelect is read from the combo box again here; the value read earlier is
@@ -457,7 +457,7 @@ namespace Analog.Views
                          deframer.K, deframer.S,
                          deframer.Scramble, deframer.ExternalSysref,
                          deframer.DeserializerLanesEnabled, deframer.DeserializerLaneCrossbar,
-                         deframer.LmcfOffset, deframer.NewSysrefOnRelink,
+                         deframer.LmfcOffset, deframer.NewSysrefOnRelink,
                          deframer.SyncbSelect, deframer.Np);
 
 

@@ -19,7 +19,7 @@ namespace Analog.Views
         private byte externalSysref;            // external SYSREF off/on
         private byte deserializerLanesEnabled;  // bit mask deframer lanes 3..0
         private byte deserializerLaneCrossbar;  // lane crossbar (see API document)
-        private byte lmcfOffset;                // LMFC offset
+        private byte lmfcOffset;                // LMFC offset
         private byte newSysrefOnRelink;         // new SYSREF on relink off/on
         private byte syncbSelect;               // SYNCB output used by this deframer
 
@@ -35,7 +35,7 @@ namespace Analog.Views
         public byte ExternalSysref { get => externalSysref; set => externalSysref = value; }
         public byte DeserializerLanesEnabled { get => deserializerLanesEnabled; set => deserializerLanesEnabled = value; }
         public byte DeserializerLaneCrossbar { get => deserializerLaneCrossbar; set => deserializerLaneCrossbar = value; }
-        public byte LmcfOffset { get => lmcfOffset; set => lmcfOffset = value; }
+        public byte LmfcOffset { get => lmfcOffset; set => lmfcOffset = value; }
         public byte NewSysrefOnRelink { get => newSysrefOnRelink; set => newSysrefOnRelink = value; }
         public byte SyncbSelect { get => syncbSelect; set => syncbSelect = value; }
 

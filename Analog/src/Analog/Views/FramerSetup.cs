@@ -32,7 +32,7 @@ namespace Analog.Views
         /// </summary>
         private byte serializerLanesEnabled;// bit mask framer lanes 3..0
         private byte serializerLaneCrossbar;// lane crossbar (see API document)
-        private byte lmcfOffset;            // LMFC offset
+        private byte lmfcOffset;            // LMFC offset
         private byte newSysrefOnRelink;     // new SYSREF on relink off/on
         private byte obsRxSyncbSelect;      // Observation Rx syncb select (0=from RX_ADC, 1=from ORX_ADC)
         private byte overSample;            // oversampling off/on
@@ -54,7 +54,7 @@ namespace Analog.Views
         public byte ExternalSysref { get => externalSysref; set => externalSysref = value; }
         public byte SerializerLanesEnabled { get => serializerLanesEnabled; set => serializerLanesEnabled = value; }
         public byte SerializerLaneCrossbar { get => serializerLaneCrossbar; set => serializerLaneCrossbar = value; }
-        public byte LmcfOffset { get => lmcfOffset; set => lmcfOffset = value; }
+        public byte LmfcOffset { get => lmfcOffset; set => lmfcOffset = value; }
         public byte NewSysrefOnRelink { get => newSysrefOnRelink; set => newSysrefOnRelink = value; }
         public byte ObsRxSyncbSelect { get => obsRxSyncbSelect; set => obsRxSyncbSelect = value; }
         public byte OverSample { get => overSample; set => overSample = value; }
@@ -76,7 +76,7 @@ namespace Analog.Views
             externalSysref = 0;
             serializerLanesEnabled = 0;
             serializerLaneCrossbar = 0;
-            lmcfOffset = 0;
+            lmfcOffset = 0;
             newSysrefOnRelink = 0;
             obsRxSyncbSelect = 0;
             overSample = 0;
