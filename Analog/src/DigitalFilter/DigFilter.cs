@@ -534,7 +534,7 @@ namespace DigitalFilter
                     {
                         // Taps are parsed as Int32, so a tap with a decimal point throws and the
                         // method returns false.
-                        TXFIR_ARRAY.Add((int)Int32.Parse(lineList[i]));
+                        TXFIR_ARRAY.Add(Int32.Parse(lineList[i]));
                         i++;
                     }
                 }
@@ -739,11 +739,7 @@ namespace DigitalFilter
 
         private bool Rx_CalcRHB1Coeff()
         {
-            bool returnBool = true;
-
-            returnBool = GetFilterCoefficients("RX_RHB1Filter.txt", rxhalfBand1);
-
-            return returnBool;
+            return GetFilterCoefficients("RX_RHB1Filter.txt", rxhalfBand1);
         }
 
         private bool Rx_CalcRHB2Coeff()
@@ -763,11 +759,7 @@ namespace DigitalFilter
 
         private bool Rx_CalcRHB3Coeff()
         {
-            bool returnBool = true;
-
-            returnBool = GetFilterCoefficients("RX_RHB3Filter.txt", rxhalfBand3);
-
-            return returnBool;
+            return GetFilterCoefficients("RX_RHB3Filter.txt", rxhalfBand3);
         }
 
         /// <summary>
@@ -994,7 +986,7 @@ namespace DigitalFilter
 
             string currentPath = AppDomain.CurrentDomain.BaseDirectory;
 
-            double[] Getadc = new double[numberpts];
+            double[] stfMagnitude = new double[numberpts];
 
             string sdrValue = adcDataRate.ToString("0.00");
 
@@ -1048,9 +1040,9 @@ namespace DigitalFilter
                     while ((line = file.ReadLine()) != null)
                     {
                         // Each line must be tab-separated with the magnitude in the second column.
-                        // More than 16384 lines overflow Getadc.
+                        // More than 16384 lines overflow stfMagnitude.
                         getadcValues = line.Split('\t');
-                        Getadc[i] = Double.Parse(getadcValues[1], System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
+                        stfMagnitude[i] = Double.Parse(getadcValues[1], System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
                         i++;
                     }
                 }
@@ -1060,8 +1052,8 @@ namespace DigitalFilter
                 {
                     // A zero sample reuses the previous bin's dB value, so the log is never taken
                     // of zero.
-                    if (Getadc[i] != 0)
-                        GetADC[i] = 20 * Math.Log10(Getadc[i]);
+                    if (stfMagnitude[i] != 0)
+                        GetADC[i] = 20 * Math.Log10(stfMagnitude[i]);
                     else
                         GetADC[i] = GetADC[i - 1];
 
@@ -1130,7 +1122,7 @@ namespace DigitalFilter
             int i = 0;
             // Number of bins inside the passband, e.g. 9 MHz / 0.015 MHz = 600 bins. If this
             // rounds to 0, Max on the empty array throws InvalidOperationException.
-            pbInd = Math.Round((double)(ProfilePassband / deltaF), 0);
+            pbInd = Math.Round(ProfilePassband / deltaF, 0);
             double[] temp = new double[(int)pbInd];
 
             for (i = 0; i < temp.Length; i++)
