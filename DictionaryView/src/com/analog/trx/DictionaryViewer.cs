@@ -161,8 +161,7 @@ namespace com.analog.trx
 
         public Control GetDictViewCtrl(string key)
         {
-            Control ctrlType = this._dictionaryToDisplay[key];
-            return ctrlType;
+            return this._dictionaryToDisplay[key];
         }
 
         public void SetDictViewCtrl(string key, Control ctrl)
