@@ -328,8 +328,7 @@ namespace com.analog.trx
                     {
                         // Only "true", in any case, enables the control. Any other text disables
                         // it.
-                        bool enabled = (row[CtrlEnabled].ToString().ToLower() == "true") ? true : false;
-                        ctrl.Enabled = enabled;
+                        ctrl.Enabled = row[CtrlEnabled].ToString().ToLower() == "true";
                     }
                     SetDictViewCtrl(row[displayCol].ToString(), ctrl);
                 }
