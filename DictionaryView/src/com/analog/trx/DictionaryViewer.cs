@@ -161,8 +161,7 @@ namespace com.analog.trx
 
         public Control GetDictViewCtrl(string key)
         {
-            Control ctrlType = this._dictionaryToDisplay[key];
-            return ctrlType;
+            return this._dictionaryToDisplay[key];
         }
 
         public void SetDictViewCtrl(string key, Control ctrl)
@@ -329,8 +328,7 @@ namespace com.analog.trx
                     {
                         // Only "true", in any case, enables the control. Any other text disables
                         // it.
-                        bool enabled = (row[CtrlEnabled].ToString().ToLower() == "true") ? true : false;
-                        ctrl.Enabled = enabled;
+                        ctrl.Enabled = row[CtrlEnabled].ToString().ToLower() == "true";
                     }
                     SetDictViewCtrl(row[displayCol].ToString(), ctrl);
                 }
