@@ -99,8 +99,7 @@ namespace Analog.Views
                  TemplateScripting Ts = new TemplateScripting(System.Windows.Forms.Application.StartupPath + "/tal_python.txt");
                  Ts.SubstituteSymbol("$MAIN$", "print(Link.Version())");
 
-                 var VersionString = AutoUpdate.Instance.VersionStmt;
-                 var stmt = Ts.SubstituteSymbol("$VERSION$", VersionString);
+                 Ts.SubstituteSymbol("$VERSION$", AutoUpdate.Instance.VersionStmt);
 
 
                  string AdiCmdServerPath = Application.StartupPath + "\\" + "AdiCmdServerClient.dll";
