@@ -47,10 +47,10 @@ namespace TaliseStreamGen
                     {
                         // The LDLC operand is little-endian, so Data[0] is the low byte. For
                         // example, Data = {0x10, 0x02} gives a loop count of 0x0210 = 528.
-                        ushort temp = (ushort)((instruction.Data[1] << 8) | instruction.Data[0]);
+                        ushort loopCount = (ushort)((instruction.Data[1] << 8) | instruction.Data[0]);
                         // Instructions.Count is taken after the LDLC has been added, so it is the
                         // index of the first instruction in the loop body.
-                        loopInfo = new TalLoopInfo(temp, (ushort)Instructions.Count);
+                        loopInfo = new TalLoopInfo(loopCount, (ushort)Instructions.Count);
                     }
 
                     if (instruction.InstructionString.StartsWith("LOOP", StringComparison.OrdinalIgnoreCase))
@@ -119,8 +119,8 @@ namespace TaliseStreamGen
                 {
                     // Here the loop count is decoded the same way as in the assembling
                     // constructor, with Data[0] as the low byte.
-                    ushort temp = (ushort)((instruction.Data[1] << 8) | instruction.Data[0]);
-                    loopInfo = new TalLoopInfo(temp, (ushort)Instructions.Count);
+                    ushort loopCount = (ushort)((instruction.Data[1] << 8) | instruction.Data[0]);
+                    loopInfo = new TalLoopInfo(loopCount, (ushort)Instructions.Count);
                 }
 
                 if (instruction.InstructionString.StartsWith("LOOP", StringComparison.OrdinalIgnoreCase))
