@@ -136,15 +136,15 @@ namespace StreamProc
                             /***************** WrMask direct, Param1(8b), Param2(16b), Param3(8b) ****************************/
                             if (string.Equals(textLineNoSpace[0], "wrd", StringComparison.OrdinalIgnoreCase))//look for write direct command
                             {
-                                UInt32 MaskInHex = 0;
+                                UInt32 RegisterHex = 0;
                                 //first 8 bits instructions
                                 Streamdata[Streamdata.Count - 1].InstrM.Add(0);
                                 Streamdata[Streamdata.Count - 1].InstrM[Streamdata[Streamdata.Count - 1].InstrM.Count - 1] = 0x40;
-                                GetRegister(textLineNoSpace[1], out MaskInHex);
+                                GetRegister(textLineNoSpace[1], out RegisterHex);
                                 // The low 3 bits of the opcode select r0 to r7. A name GetRegister
                                 // does not recognise throws.
                                 Streamdata[Streamdata.Count - 1].InstrM[Streamdata[Streamdata.Count - 1].InstrM.Count - 1]
-                                          |= (byte)MaskInHex;//Register address offset in 8 bits instrM
+                                          |= (byte)RegisterHex;//Register address offset in 8 bits instrM
 
                                 //corresponding value
                                 try
