@@ -195,7 +195,7 @@ namespace StreamProc
                                 UInt32 testregister = 0;
                                 //first 8 bits instructions
                                 Streamdata[Streamdata.Count - 1].InstrM.Add(0);
-                                Streamdata[Streamdata.Count - 1].InstrM[Streamdata[Streamdata.Count - 1].InstrM.Count - 1] = (byte)0x00;//Register address offset in 8 bitsinstrM
+                                Streamdata[Streamdata.Count - 1].InstrM[Streamdata[Streamdata.Count - 1].InstrM.Count - 1] = 0x00;//Register address offset in 8 bitsinstrM
                                 try
                                 {
                                     GetRegister(textLineNoSpace[1], out testregister);
