@@ -1274,28 +1274,25 @@ namespace StreamProc
         /// <param name="numberOfStreams">number of streams</param> :
         internal static bool StreamImageGen(List<Streamdat> streamData, UInt32 binBase, UInt32 versionID, ref byte[] image, UInt32 imageSize, UInt32 numberOfStreams)
         {
-            UInt32 NumberOfStreams = numberOfStreams;
-            UInt32 ImageSize = imageSize;
-            UInt32 BinBase = binBase;
 
             // This holds two 32-bit addresses per stream number: the instruction start at index 2n
             // and the data start at index 2n+1.
-            UInt32[] streamHeaderLocationArray = new UInt32[2 * NumberOfStreams];
+            UInt32[] streamHeaderLocationArray = new UInt32[2 * numberOfStreams];
             byte[] convertedFourBytes = new byte[4];
 
             UInt32 currIdx = 0;
 
             // This fixed handler address sits 0x10 past BaseAddress (0x20000200). The handlers
             // take 8 bytes per stream, so the first stream instruction starts at this address plus
-            // NumberOfStreams * 8.
+            // numberOfStreams * 8.
             UInt32 implicitStreamsHandlerBase = 0x20000210; // Address for Implicit Stream Handlers
-            UInt32 streamsBase = implicitStreamsHandlerBase + NumberOfStreams * 8; // Address of the first stream instruction
+            UInt32 streamsBase = implicitStreamsHandlerBase + numberOfStreams * 8; // Address of the first stream instruction
 
             // Make sure memory is clear before starting
             Array.Clear(streamHeaderLocationArray, 0, streamHeaderLocationArray.Length);
 
             //the first four bytes represent the base address of config
-            convertedFourBytes = BitConverter.GetBytes(BinBase);
+            convertedFourBytes = BitConverter.GetBytes(binBase);
             // BitConverter uses the host's byte order. On Windows x86 or x64 that is
             // little-endian, which is the layout every header field here assumes.
             image[currIdx++] = convertedFourBytes[0];
@@ -1311,14 +1308,14 @@ namespace StreamProc
             image[currIdx++] = convertedFourBytes[3];
 
             // Num Streams
-            convertedFourBytes = BitConverter.GetBytes(NumberOfStreams);
-            // Only the low 2 bytes of NumberOfStreams are stored, so the header holds it as a
+            convertedFourBytes = BitConverter.GetBytes(numberOfStreams);
+            // Only the low 2 bytes of numberOfStreams are stored, so the header holds it as a
             // 16-bit little-endian value.
             image[currIdx++] = convertedFourBytes[0];
             image[currIdx++] = convertedFourBytes[1];
             //Image size
-            convertedFourBytes = BitConverter.GetBytes(ImageSize);
-            // Only the low 2 bytes of ImageSize are stored, so 4096 is written as 00 10.
+            convertedFourBytes = BitConverter.GetBytes(imageSize);
+            // Only the low 2 bytes of imageSize are stored, so 4096 is written as 00 10.
             image[currIdx++] = convertedFourBytes[0];
             image[currIdx++] = convertedFourBytes[1];
             // Image ID
@@ -1343,9 +1340,9 @@ namespace StreamProc
                 // 50 streams, streamsBase is 0x20000210 + 400 = 0x200003A0. The first stream then
                 // starts there and the second at 0x200003A8. A StreamNb of 50 or more has no entry
                 // and is refused.
-                if (streamData[i].StreamNb >= NumberOfStreams)
+                if (streamData[i].StreamNb >= numberOfStreams)
                 {
-                    throw new FormatException("STREAM " + streamData[i].StreamNb + ": stream numbers run from 0 to " + (NumberOfStreams - 1));
+                    throw new FormatException("STREAM " + streamData[i].StreamNb + ": stream numbers run from 0 to " + (numberOfStreams - 1));
                 }
                 streamHeaderLocationArray[streamData[i].StreamNb * 2] = streamsBase + totalInstructionSize;
                 totalInstructionSize += instructionOffsetCalc;
@@ -1361,9 +1358,9 @@ namespace StreamProc
                 totalDataSize += dataOffsetCalc;
             }
 
-            // All 2 * NumberOfStreams slots are written, even for stream numbers that never appear
+            // All 2 * numberOfStreams slots are written, even for stream numbers that never appear
             // in the script. Unused slots stay 0.
-            for (int i = 0; i < 2 * NumberOfStreams; i++)
+            for (int i = 0; i < 2 * numberOfStreams; i++)
             {
                 convertedFourBytes = BitConverter.GetBytes(streamHeaderLocationArray[i]);
                 image[currIdx++] = convertedFourBytes[0];
@@ -1374,12 +1371,12 @@ namespace StreamProc
 
             // This checks that the header, the location table, all instruction and data bytes and
             // the 4-byte CRC fit. With 50 streams the header and table take 16 + 400 = 416 bytes,
-            // which leaves 3680 of the 4096. ImageSize - currIdx is unsigned, so if the table ever
-            // grew past ImageSize it would wrap to a large value and this check would pass.
-            if ((ImageSize - currIdx) < (totalInstructionSize + totalDataSize + 4))
+            // which leaves 3680 of the 4096. imageSize - currIdx is unsigned, so if the table ever
+            // grew past imageSize it would wrap to a large value and this check would pass.
+            if ((imageSize - currIdx) < (totalInstructionSize + totalDataSize + 4))
             {
                 Console.WriteLine("ERROR : NOT ENOUGH SPACE LEFT IN IMAGE TO HOLD STREAMS INFO \n");
-                Console.WriteLine("Bytes Remaining = {0} \n", (ImageSize - currIdx));
+                Console.WriteLine("Bytes Remaining = {0} \n", (imageSize - currIdx));
                 Console.WriteLine("Bytes Needed = {0} \n", (totalInstructionSize + totalDataSize + 4));
                 return false;
             }
@@ -1402,7 +1399,7 @@ namespace StreamProc
             // This fills everything between the last data byte and the CRC slot with 0xff. The
             // check above guarantees the result is not negative. For example, with 416 bytes of
             // header and 20 bytes of stream content, 4096 - 436 - 4 = 3656 bytes are filled.
-            numFillBytes = ImageSize - currIdx - 4;
+            numFillBytes = imageSize - currIdx - 4;
             for (int i = 0; i < numFillBytes; i++)
             {
                 image[currIdx++] = 0xff;
