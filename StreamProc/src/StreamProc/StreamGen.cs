@@ -16,8 +16,6 @@ namespace StreamProc
 
             SpiReg myRegister = new SpiReg();
 
-            string inputFilename = inputFile;
-            string outputFilename = outputFile;
             UInt32 BinImageVersionID = 0x1;
 
             // Open the input file
@@ -25,16 +23,16 @@ namespace StreamProc
             {
                 // This opens and closes the file only to turn a missing or locked file into a
                 // logged error before reading starts. Read access is enough, so a read-only file opens.
-                FileStream inFilestream = new FileStream(inputFilename, FileMode.Open, FileAccess.Read);
+                FileStream inFilestream = new FileStream(inputFile, FileMode.Open, FileAccess.Read);
                 inFilestream.Close();
             }
             catch (Exception ex)
             {
-                Console.WriteLine("Error opening file " + inputFilename + "\n" + ex.Message);
+                Console.WriteLine("Error opening file " + inputFile + "\n" + ex.Message);
                 throw ex;
             }
 
-            using (StreamReader sr = new StreamReader(inputFilename))
+            using (StreamReader sr = new StreamReader(inputFile))
             {
                 byte StreamReception = 0;
                 int lnbr = 0;
@@ -1119,7 +1117,7 @@ namespace StreamProc
 
                     try
                     {
-                        FileStream outFileStream = new FileStream(outputFilename, FileMode.Create);
+                        FileStream outFileStream = new FileStream(outputFile, FileMode.Create);
                         BinaryWriter outFileBinaryWriter = new BinaryWriter(outFileStream);
 
                         // This writes exactly ImgSize bytes, one byte per call. The output file is
@@ -1134,7 +1132,7 @@ namespace StreamProc
                     }
                     catch (Exception ex)
                     {
-                        Console.WriteLine("Error in file " + outputFilename + "\n" + ex.Message);
+                        Console.WriteLine("Error in file " + outputFile + "\n" + ex.Message);
                         throw ex;
 
                     }
