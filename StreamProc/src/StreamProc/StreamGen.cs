@@ -1272,7 +1272,6 @@ namespace StreamProc
         /// <param name="numberOfStreams">number of streams</param> :
         internal static bool StreamImageGen(List<Streamdat> streamData, UInt32 binBase, UInt32 versionID, ref byte[] image, UInt32 imageSize, UInt32 numberOfStreams)
         {
-
             // This holds two 32-bit addresses per stream number: the instruction start at index 2n
             // and the data start at index 2n+1.
             UInt32[] streamHeaderLocationArray = new UInt32[2 * numberOfStreams];
