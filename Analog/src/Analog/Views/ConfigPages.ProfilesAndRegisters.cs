@@ -552,10 +552,8 @@ namespace Analog.Views
             // framer.
             UpdateTxJesdConfig();
             UpdateObsJesdConfig();
-            bool check = false;
-            check = filter.Rx_OpenFileForData(cbObsProfileSelect.Text, ObsRxProfile, customProfile);
             // The response curves the summary pages export follow the profile chosen, with its ADC STF.
-            if (check) filter.Rx_DigitalFilters(ObsRxProfile.AdcProfileFileName, customPath);
+            if (filter.Rx_OpenFileForData(cbObsProfileSelect.Text, ObsRxProfile, customProfile)) filter.Rx_DigitalFilters(ObsRxProfile.AdcProfileFileName, customPath);
 
             // A newly chosen profile may enable stitching while both ORx channels are selected, so
             // the rule is checked here too; the reset re-enters
